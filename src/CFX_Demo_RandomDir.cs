@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CFX_Demo_RandomDir : MonoBehaviour {
+
+    public Vector3 min = new Vector3(0f, 0f, 0f);
+    public Vector3 max = new Vector3(0f, 360f, 0f);
+
+	void Awake () {
+        // Each axis is drawn independently between its min and max. With the defaults only the Y
+        // angle varies, from 0 to 360.
+        transform.eulerAngles = new Vector3( Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
+	}
+	
+}
