@@ -218,7 +218,7 @@ public class Achievement2 : MonoBehaviour {
 		}
 	}
 	
-   public static void addcondition(int type, int addvalue, bool isFinish)
+   public static void addcondition(int type, int addvalue = 1, bool isFinish = false)
 	{
 	}
 

@@ -114,7 +114,7 @@ public class CollectFX : MonoBehaviour {
 
 					}
 				}else if(st==2){
-					float dis3 = Vector3.Distance(transform.position,target2);
+					dis3 = Vector3.Distance(transform.position,target2);
 					if(dis3<0.1f){
 						Destroy(gameObject);
 						Cages.instacne.toOpen();

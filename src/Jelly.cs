@@ -2435,6 +2435,7 @@ public class Jelly : MonoBehaviour
 		Line2,
 		Triangle,
 		Pentagon,
+		NULL,
 		
 		
 	}

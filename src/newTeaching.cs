@@ -7,6 +7,14 @@ using System.Collections;
 public class newTeaching : MonoBehaviour
 {
 	public static newTeaching instance;
+
+	//时光钟教学的步骤: 33射出后等待(禁止操作), 19使用时光钟, 回溯后显示34
+	public static class TeachingAction
+	{
+		public const int WINDIE = 33;
+		public const int BACKDIE = 19;
+		public const int BACK = 34;
+	}
 	
 	private GameObject[] teachpanel;
 
