@@ -106,7 +106,7 @@ namespace UnityEngine
 		{
 			if (loaded.TryGetValue((path, type), out Object o)) return o;
 			string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
-			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+			string file = Directory.Exists(dir) ? Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path)) : null;
 			if (file != null && (type == typeof(Object) || type == typeof(TextAsset)))
 				o = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
 			else if (type == typeof(TextAsset)) o = null;

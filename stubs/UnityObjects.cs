@@ -183,20 +183,19 @@ namespace UnityEngine
 
 		public static GameObject Find(string path)
 		{
-			string p = path.TrimStart('/');
-			int slash = p.IndexOf('/');
-			string first = slash < 0 ? p : p.Substring(0, slash);
-			bool any = false;
-			foreach (GameObject go in PlayerLoop.roots)
+			string[] parts = path.TrimStart('/').Split('/');
+			bool anchored = path.StartsWith("/"), any = false;
+			foreach (GameObject go in PlayerLoop.AllObjects())
 			{
-				if (go.name != first || go.destroyed) continue;
+				Transform t = go.transform;
+				int i = parts.Length - 1;
+				for (; i >= 0 && t != null && t.name == parts[i]; i--) t = t.parent;
+				if (i >= 0 || (anchored && t != null)) continue;
+				if (go.activeInHierarchy) return go;
 				any = true;
-				Transform t = slash < 0 ? go.transform : go.transform.FindChild(p.Substring(slash + 1));
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}
-			if (!any) foreach (GameObject go in PlayerLoop.AllObjects()) if (go.name == p && go.activeInHierarchy) return go;
-			// a path that no object stands at belongs to the scene that the project does not hold
-			return any || PlayerLoop.ObjectAt(p) ? null : Placeholder(p, null);
+			// an object that no path leads to belongs to the scene that the project does not hold
+			return any ? null : Placeholder(string.Join("/", parts), null);
 		}
 		internal static GameObject Placeholder(string path, Transform parent)
 		{

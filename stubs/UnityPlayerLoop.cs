@@ -86,7 +86,6 @@ namespace UnityEngine
 			yield return go;
 			foreach (Transform t in go.transform) foreach (GameObject c in Tree(t.gameObject)) yield return c;
 		}
-		internal static bool ObjectAt(string path) => AllObjects().Any(g => g.name == path.Split('/')[^1]);
 
 		internal static Type FindType(string name) =>
 			AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t));
