@@ -218,8 +218,36 @@ public class Achievement2 : MonoBehaviour {
 		}
 	}
 	
+   /// <summary>
+   /// Adds addvalue to every unreached goal of this type; a goal whose count reaches maxNum, or
+   /// any when isFinish, is reached and its count is kept at maxNum. For cost, addGold passes the
+   /// signed gold change, so only spending (a negative amount) counts, as a positive number.
+   /// </summary>
    public static void addcondition(int type, int addvalue = 1, bool isFinish = false)
 	{
+		if (type == (int)Achievement2Type.cost)
+		{
+			if (addvalue >= 0)
+				return;
+			addvalue = -addvalue;
+		}
+		bool isChanged = false;
+		for (int i = 0; i < achievementCount; i++)
+		{
+			AchievementInfo ai = achiInfos[i];
+			if (ai.type != type || ai.isached)
+				continue;
+			ai.curNum += addvalue;
+			if (isFinish || ai.curNum >= ai.maxNum)
+			{
+				ai.curNum = ai.maxNum;
+				ai.isached = true;
+			}
+			ai.loadinglen = ai.curNum * 1f / ((float)ai.maxNum * 1f);
+			isChanged = true;
+		}
+		if (isChanged)
+			saveAchievementData();
 	}
 
 	/// <summary>

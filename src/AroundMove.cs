@@ -23,8 +23,18 @@ public class AroundMove : MonoBehaviour
 		paremtObj.SetActive (false);
 	}
 
+	/// <summary>
+	/// Called every frame while scene 1 is shown; the flight along paths starts once, when the
+	/// object is turned on, and follows trans's rotation through toUpdateMove.
+	/// </summary>
 	public void toShow (Transform trans, int type)
 	{
+		this.type = type;
+		trans_parent = trans;
+		if (!paremtObj.activeSelf) {
+			paremtObj.SetActive (true);
+			toUpdateMove ();
+		}
 	}
 
 	public void toNoShow ()

@@ -732,6 +732,8 @@ public class GameManager : MonoBehaviour
     //体力不足的次数
     public static void addExhaustion_num()
     {
+        exhaustion_num++;
+        PlayerPrefs.SetInt("exhaustion_num", exhaustion_num);
     }
 
     //更新时间

@@ -33,8 +33,16 @@ public class MagicTrackball : MonoBehaviour
 	{
 		MagicTrackball.instance = this;
 	}
+	/// <summary>
+	/// Puts the texture listed for type on the shown Plane's material (null when none is listed).
+	/// </summary>
 	public void setColor(Jelly.TYPE_ID type)
 	{
+		if (this.ballmat == null)
+		{
+			this.ballmat = base.transform.Find("Plane").renderer.material;
+		}
+		this.ballmat.mainTexture = this.getColor(type);
 	}
 	private void Start()
 	{

@@ -81,8 +81,20 @@ public class PushUi : MonoBehaviour
 	{
 		return gameObject.activeSelf;
 	}
+	/// <summary>
+	/// Shows offer showid (0 or 1 here): its icon and text only, entering with the same scale effect
+	/// that click_buyb and click_closeb leave with.
+	/// </summary>
 	public void toShow(int showid)
 	{
+		id = showid;
+		gameObject.SetActive(true);
+		for(int i = 0; i < icon.Length;i++)
+		{
+			icon[i].SetActive(i == id);
+			text[i].SetActive(i == id);
+		}
+		usSet = new UniversalScale(gameObject.transform,1.2f,0,1,1,5);
 	}
 	// Update is called once per frame
 	void Update () {

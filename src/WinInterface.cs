@@ -620,6 +620,7 @@ public class WinInterface : MonoBehaviour
 	
 	void addLastStepsFX(Vector3 outPos)
 	{
+		Instantiate (trans_laststepsfx, outPos, Quaternion.identity);
 	}
 
 	void Update()

@@ -120,7 +120,7 @@ namespace UnityEngine
 		public Component GetComponent(Type t)
 		{
 			foreach (Component c in components) if (t.IsInstanceOfType(c) && !c.destroyed) return c;
-			if (scene && !asset && typeof(Component).IsAssignableFrom(t)) return AddComponent(t);
+			if (scene && typeof(Component).IsAssignableFrom(t)) return AddComponent(t);
 			return null;
 		}
 		public Component GetComponent(string type)
@@ -492,6 +492,7 @@ namespace UnityEngine
 				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
 				n.gameObject = go;
 				go.components.Add(n);
+				if (n is MonoBehaviour mb) PlayerLoop.behaviours.Add(mb);
 				map[c] = n;
 			}
 			foreach (Transform t in src.transform) CopyTree(t.gameObject, go.transform, map);

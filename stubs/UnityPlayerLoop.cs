@@ -64,7 +64,7 @@ namespace UnityEngine
 	public static class PlayerLoop
 	{
 		internal static readonly List<GameObject> roots = new List<GameObject>();
-		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(MonoBehaviour target, string method, float time, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
 		static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();

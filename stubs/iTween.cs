@@ -78,7 +78,7 @@ public class iTweenNew : MonoBehaviour
     public static void MoveTo(GameObject target, Hashtable args)
     {
         iTweenNew t = target.AddComponent<iTweenNew>();
-        t.points = (Vector3[])args["path"];
+        t.points = args["path"] is Transform[] ts ? System.Array.ConvertAll(ts, x => x.position) : (Vector3[])args["path"];
         if (args["movetopath"] is true)
         {
             Vector3[] p = new Vector3[t.points.Length + 1];
