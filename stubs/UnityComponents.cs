@@ -11,6 +11,7 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public byte[] data;
+		Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		// Keeps the PNG and reads its size from the IHDR chunk, as Unity does on loading it.
 		public bool LoadImage(byte[] png)
@@ -41,7 +42,7 @@ namespace UnityEngine
 		public void SetTextureOffset(string n, Vector2 o) { if (n == "_MainTex") mainTextureOffset = o; else properties[n] = o; }
 	}
 
-	public class Renderer : Component
+	public abstract class Renderer : Component
 	{
 		Material materialValue;
 		public bool enabled = true;

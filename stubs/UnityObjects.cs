@@ -442,11 +442,11 @@ namespace UnityEngine
 				for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.IsInitOnly) continue;
+						if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.IsInitOnly || f.IsDefined(typeof(HideInInspector), false)) continue;
 						if (f.GetValue(c) != null) continue;
 						Type ft = f.FieldType;
 						if (ft == typeof(string)) f.SetValue(c, "");
-						else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+						else if (ft.IsArray) { if (ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); }
 						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
 						else if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 						{

@@ -46,7 +46,7 @@ namespace UnityEngine
 		public Vector3 relativeVelocity;
 	}
 
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
 		public PhysicMaterial material, sharedMaterial;

@@ -247,7 +247,7 @@ namespace UnityEngine
 				foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c);
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 				roots.Remove(go);
-				go.destroyed = true;
+				go.destroyed = go.transform.destroyed = true;
 			}
 			else if (o is Transform t) DestroyNow(t.gameObject);
 			else if (o is Component c)

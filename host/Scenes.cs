@@ -1,0 +1,262 @@
+// The scene table: for each scene name that the code loads, the project's scripts that the scene holds,
+// each on the object path by which the code looks it up, and the table data that the scene would set
+// and a job needs, in its plainest form. Everything else (art, layout) is not here: the stand-in hands
+// out blank placeholders for it.
+using System;
+using System.Linq;
+using UnityEngine;
+
+static class Scenes
+{
+	const string UI = "UI Root (2D)/Camera/Anchor/";
+
+	public static void Register()
+	{
+		// The main menu is the first scene; the level map's "mainmenu" button loads it as
+		// "animationscripts", the older shop code as "mainmenu".
+		PlayerLoop.Scenes.Add(("animationscripts", MainMenu));
+		PlayerLoop.Scenes.Add(("mainmenu", MainMenu));
+		PlayerLoop.Scenes.Add(("newSelecthurdles", LevelMap));
+		// The jump mini-game; its own scene switcher (MySceneControl, never called) names its menu and
+		// game "MenuScene" and "GameScene": both are panels of this one scene (UIManager).
+		PlayerLoop.Scenes.Add(("jumpBox", JumpBox));
+		PlayerLoop.Scenes.Add(("MenuScene", JumpBox));
+		PlayerLoop.Scenes.Add(("GameScene", JumpBox));
+		// The levels: one scene per landscape, the same scripts in each (the factory adds its conveyor belt).
+		PlayerLoop.Scenes.Add(("gamescene", () => Level(Sence.SenceType.Jungle)));
+		PlayerLoop.Scenes.Add(("gamescene_ice", () => Level(Sence.SenceType.Snow)));
+		PlayerLoop.Scenes.Add(("gamescene_hauntedhouse", () => Level(Sence.SenceType.HauntedHouse)));
+		PlayerLoop.Scenes.Add(("gamescene_factory", () => Level(Sence.SenceType.Factory)));
+		PlayerLoop.Scenes.Add(("gamescene_rainbow", () => Level(Sence.SenceType.Rainbow)));
+	}
+
+	static GameObject Place(string path, params Type[] scripts) => PlayerLoop.Place(path, scripts);
+	static T Put<T>(string path) where T : Component => PlayerLoop.Place(path, typeof(T)).GetComponent<T>();
+
+	// A blank prefab (as Resources.Load gives it) holding the given scripts.
+	static Transform Prefab(string name, params Type[] scripts)
+	{
+		GameObject go = (GameObject)Resources.Load("Prefabs/" + name);
+		foreach (Type t in scripts) if (!go.GetComponents<Component>().Any(t.IsInstanceOfType)) go.AddComponent(t);
+		return go.transform;
+	}
+
+	// A prefab that this scene holds: a plain object under an inactive holder, with just the given
+	// scripts and the children placed under it (their clones find no other child).
+	static GameObject holder;
+	static Transform Closed(string name, params Type[] scripts)
+	{
+		if (holder == null)
+		{
+			holder = new GameObject("prefabs");
+			holder.SetActive(false);
+		}
+		GameObject go = new GameObject(name, scripts);
+		go.transform.parent = holder.transform;
+		return go.transform;
+	}
+
+	// What every scene has: the loading screen, the tutorial with its texts, the exit box, the phone
+	// bridge with its payment callbacks, and the background clock (energy, daily events).
+	static void Common()
+	{
+		Place(UI + "loading", typeof(Loading));
+		Place(UI + "newTeaching", typeof(newTeaching));
+		Place(UI + "teachingtext", typeof(teachingtext));
+		Place(UI + "exitbox", typeof(ExitBox));
+		Place("Android_Interface", typeof(Android_Interface), typeof(Callback));
+		Place("Houtaijianting", typeof(Houtaijianting));
+	}
+
+	// The level data, with its tables of names: jelly kinds and landscapes by their names in the level files.
+	static void LevelData()
+	{
+		RankData rd = Put<RankData>("RankData");
+		rd.JellyTypes = Enum.GetValues<Jelly.TYPE_ID>().Select(t => new RankData.JellyType { jellyType = t, jellyname = t.ToString() }).ToArray();
+		rd.getSceneTypes = Enum.GetValues<Sence.SenceType>().Select(t => new RankData.getSceneType { type = t, name = t.ToString() }).ToArray();
+	}
+
+	// The animated story (Resources/GameAnimation): one actor prefab per actor type.
+	static void Story()
+	{
+		Put<Animationscripts>("Animationscripts").allAniObj = Enum.GetValues<Animationscripts.AOTYPE>().Select(t =>
+		{
+			Transform p = Prefab("ani_" + t, typeof(AnimatedObjects));
+			p.GetComponent<AnimatedObjects>().type = t;
+			return new Animationscripts.AniObjs { trans = p, type = t };
+		}).ToArray();
+	}
+
+	static void MainMenu()
+	{
+		Common();
+		LevelData();
+		Story();
+		Place(UI + "mainmenu", typeof(Mainmenu));
+		Place("tuisongManager", typeof(tuisongManager));
+		Place(UI + "rankgamemodeb");
+		Place(UI + "gameset", typeof(GameSet));
+		Place(UI + "customerservice", typeof(CustomerService));
+		Place(UI + "about", typeof(About));
+		Place("Main Camera", typeof(Camera), typeof(Camera_AniStart)).tag = "MainCamera";
+		Put<SceneMainMenu>("SceneMainMenu").trans_scene = new[] { Prefab("scene0", typeof(MatAlpha)), Prefab("scene1", typeof(MatAlpha)), Prefab("scene2", typeof(MatAlpha)) };
+	}
+
+	static void LevelMap()
+	{
+		Common();
+		LevelData();
+		Story();
+		RankSceneManager rsm = Put<RankSceneManager>("RankSceneManager");
+		// The map wheel: 26 pieces of 5 level buttons each, the 26*5 levels of GameManager's tables;
+		// a master level's button on piece 1 (rankM1 is the one master level), gift boxes on the first
+		// 17 pieces (the map has 16 levels that open one, plus the first).
+		rsm.trans_rs = Enumerable.Range(0, 26).Select(i =>
+		{
+			Transform rs = Closed("rankscene" + i, typeof(RankScene));
+			rs.GetComponent<RankScene>().id = i;
+			rs.GetComponent<RankScene>().buttonNum = 5;
+			string[] buttons = Enumerable.Range(0, 5).Select(j => "RankButton" + j).ToArray();
+			foreach (string b in i == 1 ? buttons.Append("RankButton_m") : buttons)
+			{
+				GameObject rb = Place("prefabs/rankscene" + i + "/" + b, typeof(Rankbutton));
+				rb.GetComponent<Rankbutton>().stTexture = new[] { Resources.Load<Texture>("rank_open"), Resources.Load<Texture>("rank_locked") };
+				rb.tag = "rankbutton";
+			}
+			if (i < 17) Place("prefabs/rankscene" + i + "/libaob");
+			return rs;
+		}).ToArray();
+		rsm.line = new[] { Prefab("line_ranked"), Prefab("line_open") };
+		Place(UI + "Panel2", typeof(Stv_buttonSelect));
+		Place(UI + "Panel2/buttons/itemshopb", typeof(ShopbAni));
+		Place(UI + "Panel2/buttons/bookb", typeof(BookbAni));
+		Place(UI + "Panel2/buttons/huodong", typeof(HuodongAni));
+		Place("FlyInScene/flyer", typeof(AroundMove));
+		Place(UI + "huodong", typeof(Huodong));
+		Place(UI + "gameshop", typeof(GameShop));
+		Place(UI + "gameshop/libao", typeof(ItemShop));
+		Place(UI + "bookui", typeof(TeachingBook));
+		Place(UI + "taskinshop", typeof(Taskinshop));
+		Place(UI + "itemup", typeof(Itemup));
+		Place(UI + "ranklockui", typeof(RankLockUi));
+		Place(UI + "winpushui", typeof(WinPushUi));
+		// The six items offered before a level (ids 0-5: GameManager's itemnum_line, _step, _wild, _clean,
+		// _tili, _time): icon name, title and price (the scene's prices are not known: a flat 100).
+		GameReady gr = Put<GameReady>(UI + "gameready");
+		gr.icontypes = gr.itemtitles = new[] { "line", "step", "wild", "clean", "tili", "time" };
+		gr.gold = new[] { 100, 100, 100, 100, 100, 100 };
+		Place(UI + "starsfunction", typeof(StarsFunction));
+		Place(UI + "starsfunctiontips", typeof(StarsFunctionTips));
+		Place(UI + "registration", typeof(Registration));
+		Place(UI + "starpushui", typeof(StarPushUi));
+		Place(UI + "collectstars", typeof(CollectStars));
+		Place(UI + "fastmodelockinfo", typeof(FastModeLockInfo));
+		Place(UI + "huodonglockinfo", typeof(huodongLockInfo));
+		Place(UI + "jueseinfo", typeof(jueseInfo));
+		Place(UI + "paihangbang", typeof(paihangbang));
+		Place(UI + "libao_ad", typeof(LiBao_AD));
+		Place(UI + "meirirenwu", typeof(meirirenwu));
+		// Camera.main, through which a touch picks a level button.
+		Place("Main Camera", typeof(Camera)).tag = "MainCamera";
+	}
+
+	static void Level(Sence.SenceType landscape)
+	{
+		Common();
+		LevelData();
+		Place("Main Camera", typeof(Camera), typeof(MainCamera)).tag = "MainCamera";
+		GameManager gm = Put<GameManager>("GameManager");
+		// The shot's tail for each kind of jelly.
+		gm.shootjtailings = Enum.GetValues<Jelly.TYPE_ID>().Select(t => new GameManager.ShootJTailing { shootJtype = t, shootJPre = Prefab("tail_" + t) }).ToArray();
+		JellysData jd = Put<JellysData>("JellysData");
+		// One prefab per kind of jelly, one burst per dye colour, one star picture per star count.
+		jd.m_allJelly = Enum.GetValues<Jelly.TYPE_ID>().Select(t =>
+		{
+			Transform p = Prefab(t.ToString(), typeof(Jelly), typeof(SphereCollider), typeof(Rigidbody));
+			p.GetComponent<Jelly>().m_type = t;
+			return new JellysData.JellysTable { m_jellyType = t, jellyPrefab = p, name = t.ToString() };
+		}).ToArray();
+		jd.m_DyeingTables = Enum.GetValues<Jelly.TYPE_ID>().Where(t => t.ToString().StartsWith("Dyeing_")).Select(t => new JellysData.DyeingTable { dyeingType = t, transDyeing = Prefab("dyeingboom_" + t) }).ToArray();
+		jd.starTextures = Enumerable.Range(0, 4).Select(n => new JellysData.StarTexture { num = n, texture = new Texture2D(0, 0) }).ToArray();
+		Place("Gun", typeof(Gun));
+		Place("Sence", typeof(Sence));
+		Place("Cages", typeof(Cages));
+		// The skill panel starts before the game UI, which may hide it (timed levels) before its Start.
+		Place(UI + "skillpanel", typeof(skillPanel));
+		GameUi ui = Put<GameUi>(UI + "GameUi");
+		ui.itemusecolor = new[] { Color.white, new Color(0.5f, 0.5f, 0.5f) };
+		ui.comboColor = new[] { Color.white, Color.yellow, new Color(1, 0.5f, 0), Color.red };
+		Place(UI + "gamebegin", typeof(GameBegin));
+		Place(UI + "winInterface", typeof(WinInterface));
+		Place(UI + "loseInterface", typeof(loseInterface));
+		Place(UI + "fuhuoInterface", typeof(fuhuoInterface));
+		Place(UI + "fastmodewin", typeof(FastModeWin));
+		Place(UI + "gamepause", typeof(GamePause));
+		Place(UI + "gameset", typeof(GameSet));
+		Place(UI + "customerservice", typeof(CustomerService));
+		Place(UI + "UI_SpecialEvent", typeof(SpecialEvent));
+		Place(UI + "starexplanation", typeof(StarExplanation));
+		Place(UI + "stv_starexplanation", typeof(Stv_StarExplanation));
+		Place(UI + "backtimeclock", typeof(BackTimeClock));
+		Place(UI + "pushui", typeof(PushUi));
+		Place(UI + "itemup", typeof(Itemup));
+		Place(UI + "gameshop", typeof(GameShop));
+		Place(UI + "gameshop/libao", typeof(ItemShop));
+		Place(UI + "taskinshop", typeof(Taskinshop));
+		Place(UI + "bookui", typeof(TeachingBook));
+		Place("changjing_juese", typeof(changjing_juese));
+		// The factory's conveyor belt and backdrop, which the board drives.
+		if (landscape == Sence.SenceType.Factory)
+		{
+			Place("场景5/lvdai", typeof(TurnMaterialOffset));
+			Place("场景5/bg", typeof(Factorybg));
+		}
+	}
+
+	static void JumpBox()
+	{
+		Common();
+		UIManager ui = Put<UIManager>("Canvas");
+		ui.tag = "UIManager";
+		ui.UI_Panel_list.Add(ui.Default_Show_UI = Place("Canvas/GamePanel", typeof(ControlPanel)));
+		ui.UI_Panel_list.Add(Place("Canvas/GameOverPanel", typeof(GameOverPanel)));
+		Place("CameraRoot", typeof(MainCameraMove)).tag = "CameraRoot";
+		// The ground under the stages (tall boxes standing on it), the player above the first one.
+		Transform ground = Place("Ground", typeof(Ground), typeof(BoxCollider)).transform;
+		ground.position = new Vector3(0, -3, 0);
+		ground.localScale = new Vector3(100, 1, 100);
+		GameObject player = Place("Player", typeof(player), typeof(Rigidbody), typeof(BoxCollider));
+		player.tag = "Player";
+		player.transform.position = new Vector3(0, 4, 0);
+		player.GetComponent<player>().player_model = Place("Player/model", typeof(playerModel));
+		// A stage: its model picked from a list, and a place for a prop.
+		Transform stagePrefab = Prefab("stage", typeof(stage), typeof(BoxCollider));
+		stagePrefab.tag = "Stage";
+		foreach (Transform t in new[] { stagePrefab, Place("StageManager/stage0", typeof(stage), typeof(BoxCollider)).transform, Place("StageManager/stage1", typeof(stage), typeof(BoxCollider)).transform })
+		{
+			t.tag = "Stage";
+			t.localScale = new Vector3(3, 5, 3);
+			Transform model = t.Find("Model");
+			if (model.GetComponents<stageModel>().Length == 0) model.gameObject.AddComponent<stageModel>().stage_model_list.Add(Prefab("stagemodel").gameObject);
+			if (t.Find("prop").GetComponents<prop>().Length == 0) t.Find("prop").gameObject.AddComponent<prop>();
+		}
+		stageManager sm = Put<stageManager>("StageManager");
+		sm.tag = "StageManager";
+		sm.stage_prefab = stagePrefab.gameObject;
+		sm.cur_stage = GameObject.Find("StageManager/stage0");
+		sm.end_stage = GameObject.Find("StageManager/stage1");
+		sm.end_stage.transform.position = new Vector3(4, 0, 0);
+		// The props by name (prop keeps its prefab's name): the coin first, then the three items.
+		sm.prop_prefab_list.AddRange(new[] { "jinbi", "putao", "tieqiu", "zhadan" }.Select(n => Prefab(n).gameObject));
+		// Tuning that the scene would set (not known; plain values): next stage 3 to 6 away, stage size 3 down to 1.5.
+		sm.nextJump_min_x = sm.nextJump_min_z = 3;
+		sm.nextJump_max_x = sm.nextJump_max_z = 6;
+		sm.stage_size_max = 3;
+		sm.stage_size_min = 1.5f;
+		sm.stage_size_change = 0.1f;
+		ControlPanel cp = ui.Default_Show_UI.GetComponent<ControlPanel>();
+		cp.jumpPressure_min = 1;
+		cp.jumpPressure_max = 10;
+		cp.jumpPressureDt = 5;
+	}
+}
