@@ -6,7 +6,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-static class Scenes
+public static class Scenes
 {
 	const string UI = "UI Root (2D)/Camera/Anchor/";
 

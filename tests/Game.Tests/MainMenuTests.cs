@@ -1,0 +1,33 @@
+using UnityEngine;
+using Xunit;
+
+public class MainMenuTests : Engine
+{
+	const string Start = "UI Root (2D)/Camera/Anchor/rankgamemodeb";
+
+	[Fact]
+	public void StartOpensTheLevelMapOnceTheFirstTutorialIsDone()
+	{
+		Load("animationscripts");
+		// the first start shows tutorial 84 over the menu, and the menu takes no click meanwhile
+		Assert.True(newTeaching.instance.isTeaching());
+		GameObject.Find(Start).SendMessage("OnClick");
+		PlayerLoop.Run(1);
+		Assert.Equal("animationscripts", Application.loadedLevelName);
+
+		GameObject.Find("UI Root (2D)/Camera/Anchor/newTeaching/teach84/finger").SendMessage("OnClick");
+		PlayerLoop.Run(1);
+		Assert.Equal("newSelecthurdles", Application.loadedLevelName);
+		Assert.NotNull(RankSceneManager.instance);
+
+		// a new start reads what the first saved: no tutorial, and the start button opens the map
+		PlayerPrefs.Reload();
+		GameManager.isLoadGameData = true;
+		Load("animationscripts");
+		Assert.False(newTeaching.instance.isTeaching());
+		GameObject.Find(Start).SendMessage("OnClick");
+		PlayerLoop.Run(1);
+		Assert.Equal("newSelecthurdles", Application.loadedLevelName);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+}
