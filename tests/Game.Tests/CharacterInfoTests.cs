@@ -6,8 +6,7 @@ public class CharacterInfoTests : Engine
 	[Fact]
 	public void ShowsTheCharacterInUseAndTheArrowGoesRound()
 	{
-		PlayerLoop.Scenes.Add(("juese", () => PlayerLoop.Place("UI Root (2D)/jueseinfo", typeof(jueseInfo))));
-		PlayerLoop.LoadNow("juese");
+		Load("newSelecthurdles");
 		PlayerPrefs.SetInt("use_juese", 4);
 		Assert.False(jueseInfo.instance.isShow());
 
