@@ -14,9 +14,7 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform =>
 			OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-		public static bool isQuitting { get; private set; }
-		public static int targetFrameRate = -1;
-		public static void Quit() { isQuitting = true; PlayerPrefs.Save(); }
+		public static void Quit() => PlayerPrefs.Save();
 		public static void LoadLevel(string name) => PlayerLoop.LoadLevel(name);
 		public static void LoadLevel(int index) => PlayerLoop.LoadLevel(PlayerLoop.SceneName(index));
 		public static AsyncOperation LoadLevelAsync(string name) => PlayerLoop.LoadLevel(name);
@@ -24,8 +22,6 @@ namespace UnityEngine
 		public static int loadedLevel => PlayerLoop.loadedLevel;
 		public static string loadedLevelName => PlayerLoop.loadedLevelName;
 		public static bool isLoadingLevel => PlayerLoop.isLoading;
-		public static string persistentDataPath => Path.GetDirectoryName(PlayerPrefs.FilePath);
-		public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
 	}
 
 	public enum KeyCode { None, Backspace = 8, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319 }
@@ -33,7 +29,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
@@ -69,7 +64,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
 		public static bool anyKeyDown => down.Count > 0 || mouseDown;
-		public static bool anyKey => held.Count > 0 || mouseHeld;
 		public static bool GetMouseButton(int b) => b == 0 && mouseHeld;
 		public static bool GetMouseButtonDown(int b) => b == 0 && mouseDown;
 		public static bool GetMouseButtonUp(int b) => b == 0 && mouseUp;
@@ -78,14 +72,12 @@ namespace UnityEngine
 			: axis == "Vertical" ? (GetKey(KeyCode.UpArrow) ? 1 : 0) - (GetKey(KeyCode.DownArrow) ? 1 : 0) : 0;
 		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int i) => touches[i];
-		public static bool multiTouchEnabled = true;
 	}
 
 	public static class Screen
 	{
 		public static int width => 1280;
 		public static int height => 720;
-		public static int sleepTimeout;
 	}
 
 	public class TextAsset : Object
@@ -145,8 +137,6 @@ namespace UnityEngine
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string def) => Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : def;
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { dirty |= Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); dirty = true; }
 		public static void Save() { dirty = true; Flush(); }
 		internal static void Flush()
 		{
@@ -192,7 +182,7 @@ namespace UnityEngine
 	}
 
 	// No device here: Android's Java bridge does nothing and returns defaults.
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
 		public void Call(string method, params object[] args) { }
@@ -200,7 +190,6 @@ namespace UnityEngine
 		public void CallStatic(string method, params object[] args) { }
 		public T CallStatic<T>(string method, params object[] args) => default(T);
 		public T GetStatic<T>(string field) => default(T);
-		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject
 	{

@@ -38,8 +38,6 @@ namespace UnityEngine
 		public Color GetColor(string n) => n == "_Color" ? color : properties.TryGetValue(n, out object v) ? (Color)v : Color.white;
 		public void SetFloat(string n, float f) => properties[n] = f;
 		public float GetFloat(string n) => properties.TryGetValue(n, out object v) ? (float)v : 0;
-		public void SetTexture(string n, Texture t) { if (n == "_MainTex") mainTexture = t; else properties[n] = t; }
-		public void SetTextureOffset(string n, Vector2 o) { if (n == "_MainTex") mainTextureOffset = o; else properties[n] = o; }
 	}
 
 	public abstract class Renderer : Component
@@ -49,9 +47,6 @@ namespace UnityEngine
 		public Material sharedMaterial { get => materialValue ??= new Material(); set => materialValue = value; }
 		public Material material { get => sharedMaterial; set => materialValue = value; }
 		public Material[] materials { get => new[] { sharedMaterial }; set => materialValue = value.Length > 0 ? value[0] : null; }
-		public Material[] sharedMaterials { get => materials; set => materials = value; }
-		public int sortingOrder;
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -60,71 +55,43 @@ namespace UnityEngine
 	public enum LightShadows { None, Hard, Soft }
 	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1; public LightShadows shadows; }
 
-	public class AudioClip : Object { public float length; }
-	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
+	public class AudioClip : Object { }
+	public class AudioListener : Behaviour { public static float volume = 1; }
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
+		public bool loop, mute;
 		public int priority = 128;
-		public bool loop, mute, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
-		public void Play(ulong delay) => Play();
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volume) { }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
 	}
 
-	public enum WrapMode { Default, Once, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer, StopAll }
-	public class AnimationClip : Object { public float length; public WrapMode wrapMode; }
-	public class AnimationState
-	{
-		public string name;
-		public float speed = 1, time, normalizedTime, length, weight;
-		public WrapMode wrapMode;
-		public bool enabled;
-		public AnimationClip clip;
-	}
+	public class AnimationClip : Object { }
+	public class AnimationState { public string name; public AnimationClip clip; }
 	public class Animation : Behaviour, IEnumerable
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		public AnimationClip clip;
-		public WrapMode wrapMode;
-		public bool playAutomatically = true;
-		public string playing;
-		public AnimationState this[string name] => states.TryGetValue(name, out AnimationState s) ? s : states[name] = new AnimationState { name = name };
-		public bool Play() { playing = clip != null ? clip.name : ""; return true; }
-		public bool Play(string name) { playing = name; return true; }
-		public bool Play(string name, PlayMode mode) => Play(name);
-		public void CrossFade(string name) => Play(name);
-		public void Stop() { playing = null; }
-		public void Stop(string name) { if (playing == name) playing = null; }
-		public void Rewind() { }
-		public void Sample() { }
-		// An animation reports itself finished at once, so flows that wait for one go on.
-		public bool isPlaying => false;
-		public bool IsPlaying(string name) => false;
-		public AnimationClip GetClip(string name) => states.TryGetValue(name, out AnimationState s) ? s.clip : null;
 		public int GetClipCount() => states.Count;
-		public void AddClip(AnimationClip c, string name) => this[name].clip = c;
-		public void RemoveClip(string name) => states.Remove(name);
+		public void AddClip(AnimationClip c, string name) => states[name] = new AnimationState { name = name, clip = c };
 		public void RemoveClip(AnimationClip c) { foreach (AnimationState s in new List<AnimationState>(states.Values)) if (s.clip == c) states.Remove(s.name); }
-		public IEnumerator GetEnumerator() => states.Values.GetEnumerator();
+		public IEnumerator GetEnumerator() => new List<AnimationState>(states.Values).GetEnumerator();
 	}
 
 	public struct AnimatorStateInfo
 	{
-		public int nameHash, fullPathHash, shortNameHash;
-		public float normalizedTime, length;
+		public int nameHash;
+		public float normalizedTime;
 		public bool IsName(string name) => Animator.StringToHash(name) == nameHash || Animator.StringToHash("Base Layer." + name) == nameHash;
 	}
+	// A state machine stand-in: the state is the last bool set on or trigger set, named as its parameter,
+	// and it reports itself finished (normalizedTime 1), so flows that wait for one go on.
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public float speed = 1;
 		public string state = "";
 		public static int StringToHash(string name)
@@ -133,63 +100,28 @@ namespace UnityEngine
 			foreach (char c in name) h = h * 31 + c;
 			return h;
 		}
-		public void SetBool(string n, bool v) => parameters[StringToHash(n)] = v;
-		public void SetBool(int id, bool v) => parameters[id] = v;
-		public bool GetBool(string n) => GetBool(StringToHash(n));
-		public bool GetBool(int id) => parameters.TryGetValue(id, out object v) && (bool)v;
-		public void SetInteger(string n, int v) => parameters[StringToHash(n)] = v;
-		public void SetInteger(int id, int v) => parameters[id] = v;
-		public int GetInteger(string n) => parameters.TryGetValue(StringToHash(n), out object v) ? (int)v : 0;
-		public void SetFloat(string n, float v) => parameters[StringToHash(n)] = v;
-		public void SetFloat(int id, float v) => parameters[id] = v;
-		public void SetTrigger(string n) => parameters[StringToHash(n)] = true;
-		public void SetTrigger(int id) => parameters[id] = true;
-		public void ResetTrigger(string n) => parameters.Remove(StringToHash(n));
-		public void Play(string name) { state = name; }
-		public void Play(string name, int layer) { state = name; }
-		public void Play(string name, int layer, float time) { state = name; }
-		public void Play(int hash) { state = hash.ToString(); }
-		// The state played, reported finished (normalizedTime 1), so flows that wait for one go on.
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
-		{
-			string s = state.Contains(".") ? state : "Base Layer." + state;
-			return new AnimatorStateInfo { nameHash = StringToHash(s), fullPathHash = StringToHash(s), shortNameHash = StringToHash(state), normalizedTime = 1, length = 0 };
-		}
+		public void SetBool(string n, bool v) { bools[n] = v; if (v) state = n; }
+		public void SetTrigger(string n) => state = n;
+		public void SetFloat(string n, float v) { }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
+			new AnimatorStateInfo { nameHash = StringToHash("Base Layer." + state), normalizedTime = 1 };
 		public bool IsInTransition(int layer) => false;
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public bool loop, playOnAwake = true, enableEmission = true;
-		public float startLifetime, startSpeed, duration, playbackSpeed = 1;
-		public Color startColor = Color.white;
-		public void Play() { isPlaying = true; }
+		public bool enableEmission = true;
+		public float startSpeed;
 		public void Play(bool withChildren) { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Stop(bool withChildren) { isPlaying = false; }
-		public void Clear() { }
-		public void Clear(bool withChildren) { }
-		public void Simulate(float t) { }
-		public void Emit(int count) { }
-		public bool IsAlive() => false;
 		public bool IsAlive(bool withChildren) => false;
 	}
-	public class ParticleEmitter : Component
-	{
-		public bool emit, enabled = true;
-		public float minSize, maxSize, minEnergy, maxEnergy, minEmission, maxEmission;
-		public int particleCount => 0;
-		public void Emit() { }
-		public void Emit(int count) { }
-		public void ClearParticles() { }
-	}
+	public class ParticleEmitter : Component { public float maxEmission; }
 
-	public enum EventType { MouseDown, MouseUp, KeyDown, KeyUp, Repaint, Layout }
+	// No GUI events here: OnGUI is never called.
 	public class Event
 	{
 		public static Event current => null;
-		public EventType type;
 		public KeyCode keyCode;
 	}
 }

@@ -9,14 +9,12 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum HideFlags { None }
 
 	public class Object
 	{
 		internal bool destroyed;
 		string objName;
 		public virtual string name { get => objName; set => objName = value; }
-		public HideFlags hideFlags;
 		public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
 		public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
@@ -32,7 +30,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) => PlayerLoop.Destroy(o, 0);
 		public static void Destroy(Object o, float delay) => PlayerLoop.Destroy(o, delay);
-		public static void DestroyImmediate(Object o) => PlayerLoop.DestroyNow(o);
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -96,11 +93,6 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			activeSelfValue = value;
 			PlayerLoop.HierarchyActivation(this, was);
-		}
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in transform) t.gameObject.SetActiveRecursively(value);
-			SetActive(value);
 		}
 		public bool CompareTag(string t) => tag == t;
 
@@ -212,7 +204,6 @@ namespace UnityEngine
 			}
 			return parent.gameObject;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			GameObject[] all = FindGameObjectsWithTag(tag);
@@ -231,8 +222,6 @@ namespace UnityEngine
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Camera camera => GetComponent<Camera>();
 		public Animation animation => GetComponent<Animation>();
-		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-		public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
 	}
 
 	public class Component : Object
@@ -264,8 +253,6 @@ namespace UnityEngine
 		public AudioSource audio => gameObject.audio;
 		public Camera camera => gameObject.camera;
 		public Animation animation => gameObject.animation;
-		public ParticleSystem particleSystem => gameObject.particleSystem;
-		public ParticleEmitter particleEmitter => gameObject.particleEmitter;
 	}
 
 	public class Behaviour : Component
@@ -281,14 +268,12 @@ namespace UnityEngine
 				PlayerLoop.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started, enableCalled;
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
@@ -304,7 +289,6 @@ namespace UnityEngine
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
 
 		public void Invoke(string method, float time) => PlayerLoop.Invoke(this, method, time, -1);
-		public void InvokeRepeating(string method, float time, float repeatRate) => PlayerLoop.Invoke(this, method, time, repeatRate);
 		public void CancelInvoke() => PlayerLoop.CancelInvoke(this, null);
 		public void CancelInvoke(string method) => PlayerLoop.CancelInvoke(this, method);
 		public bool IsInvoking(string method) => PlayerLoop.IsInvoking(this, method);
@@ -348,9 +332,6 @@ namespace UnityEngine
 		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 		public bool IsChildOf(Transform t) => this == t || (parentValue != null && parentValue.IsChildOf(t));
-		public void DetachChildren() { foreach (Transform t in children.ToArray()) t.parent = null; }
-		public int GetSiblingIndex() => parentValue == null ? 0 : parentValue.children.IndexOf(this);
-		public void SetAsLastSibling() { if (parentValue != null) { parentValue.children.Remove(this); parentValue.children.Add(this); } }
 
 		// A path that no child stands at gives, on a scene object, a blank placeholder at that path.
 		public Transform Find(string path)
@@ -399,7 +380,6 @@ namespace UnityEngine
 			Vector3 v = Quaternion.Inverse(localRotation) * ((parentValue == null ? p : parentValue.InverseTransformPoint(p)) - localPosition);
 			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
 		public void Translate(Vector3 v) => Translate(v, Space.Self);
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);

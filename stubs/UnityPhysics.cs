@@ -8,22 +8,19 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112 }
-	public class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
+	public class PhysicMaterial : Object { }
 
 	public struct LayerMask
 	{
 		public int value;
 		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-		public static int NameToLayer(string name) => name == "UI" ? 5 : name == "Default" ? 0 : -1;
-		public static int GetMask(params string[] names) => names.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
 	}
 
 	public struct Ray
 	{
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) => origin + direction * d;
 	}
 
 	public struct RaycastHit
@@ -96,8 +93,6 @@ namespace UnityEngine
 		bool sleeping;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() => sleeping;
 		public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
 		public void AddForce(Vector3 f, ForceMode mode)
 		{
@@ -111,7 +106,6 @@ namespace UnityEngine
 			Vector3 d = transform.position - position;
 			if (d.magnitude <= radius) AddForce((d.normalized + Vector3.up * upwards).normalized * force * (1 - d.magnitude / radius), mode);
 		}
-		public void MovePosition(Vector3 p) => transform.position = p;
 		internal void Step(float dt)
 		{
 			if (isKinematic || sleeping || !gameObject.activeInHierarchy) return;
@@ -234,8 +228,6 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5, fieldOfView = 60, depth, nearClipPlane = 0.3f, farClipPlane = 1000;
-		public int cullingMask = -1;
-		public Color backgroundColor;
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 		float Unit => Screen.height / 2f / orthographicSize;
 		public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -243,13 +235,6 @@ namespace UnityEngine
 			Vector3 local = new Vector3((p.x - Screen.width / 2f) / Unit, (p.y - Screen.height / 2f) / Unit, p.z);
 			return transform.position + transform.rotation * local;
 		}
-		public Vector3 WorldToScreenPoint(Vector3 w)
-		{
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-			return new Vector3(local.x * Unit + Screen.width / 2f, local.y * Unit + Screen.height / 2f, local.z);
-		}
-		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
-		public Vector3 WorldToViewportPoint(Vector3 w) => ScreenToViewportPoint(WorldToScreenPoint(w));
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), transform.forward);
 	}
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress => isDone ? 1 : 0;
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Time
@@ -37,7 +36,6 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeSinceLevelLoad => time - PlayerLoop.levelLoadTime;
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; internal set; }

@@ -10,7 +10,7 @@ namespace UnityEngine.UI
 namespace UnityEngine.EventSystems
 {
 	public class BaseEventData { }
-	public class PointerEventData : BaseEventData { public Vector2 position; public int pointerId; }
+	public class PointerEventData : BaseEventData { public Vector2 position; }
 	public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
 }
