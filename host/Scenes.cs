@@ -12,6 +12,11 @@ public static class Scenes
 
 	public static void Register()
 	{
+		// The purchase tip that the payment flow shows: a prefab of its own (MyNGUI's goumaitishiG), with
+		// one tip per tip id, 1 to 10.
+		GameObject tip = (GameObject)Resources.Load("MYUI/goumaitishi");
+		tip.GetComponent<goumaitishi>().tishi = Enumerable.Range(1, 10).Select(i => tip.transform.Find("tishi" + i).gameObject).ToArray();
+		((GameObject)Resources.Load("MYUI/MyNGUI")).GetComponent<MyNGUI>().goumaitishiG = tip;
 		// The main menu is the first scene; the level map's "mainmenu" button loads it as
 		// "animationscripts", the older shop code as "mainmenu".
 		PlayerLoop.Scenes.Add(("animationscripts", MainMenu));
@@ -67,6 +72,11 @@ public static class Scenes
 		Place("Android_Interface", typeof(Android_Interface), typeof(Callback));
 		Place("Houtaijianting", typeof(Houtaijianting));
 	}
+
+	// The four items that Itemup raises: ten levels each, with a text per level and the price of a level
+	// (the scene's texts and prices are not known: plain ones, a flat 100).
+	static void ItemUpgrades() =>
+		Put<Itemup>(UI + "itemup").infos = Enumerable.Range(0, 4).Select(i => new Itemup.upinfo { info = Enumerable.Range(1, 10).Select(l => "Lv" + l).ToArray(), info_ = "", gold = 100 }).ToArray();
 
 	// The level data, with its tables of names: jelly kinds and landscapes by their names in the level files.
 	static void LevelData()
@@ -130,6 +140,7 @@ public static class Scenes
 		Place(UI + "Panel2", typeof(Stv_buttonSelect));
 		Place(UI + "Panel2/buttons/itemshopb", typeof(ShopbAni));
 		Place(UI + "Panel2/buttons/bookb", typeof(BookbAni));
+		Place(UI + "Panel2/buttons/starsb", typeof(StarsbAni));
 		Place(UI + "Panel2/buttons/huodong", typeof(HuodongAni));
 		Place("FlyInScene/flyer", typeof(AroundMove));
 		Place(UI + "huodong", typeof(Huodong));
@@ -137,7 +148,7 @@ public static class Scenes
 		Place(UI + "gameshop/libao", typeof(ItemShop));
 		Place(UI + "bookui", typeof(TeachingBook));
 		Place(UI + "taskinshop", typeof(Taskinshop));
-		Place(UI + "itemup", typeof(Itemup));
+		ItemUpgrades();
 		Place(UI + "ranklockui", typeof(RankLockUi));
 		Place(UI + "winpushui", typeof(WinPushUi));
 		// The six items offered before a level (ids 0-5: GameManager's itemnum_line, _step, _wild, _clean,
@@ -199,7 +210,7 @@ public static class Scenes
 		Place(UI + "stv_starexplanation", typeof(Stv_StarExplanation));
 		Place(UI + "backtimeclock", typeof(BackTimeClock));
 		Place(UI + "pushui", typeof(PushUi));
-		Place(UI + "itemup", typeof(Itemup));
+		ItemUpgrades();
 		Place(UI + "gameshop", typeof(GameShop));
 		Place(UI + "gameshop/libao", typeof(ItemShop));
 		Place(UI + "taskinshop", typeof(Taskinshop));

@@ -366,7 +366,7 @@ public class Itemup : MonoBehaviour
         // price, the check and the charge will differ.
         GameManager.gold -= infos[i].gold * (9 - GameManager.itemuprate[i]) * 80 / 100;
         Debug.Log("infos[i].gold * (9 - GameManager.itemuprate[i])*80/100===" + infos[i].gold * (9 - GameManager.itemuprate[i]) * 80 / 100);
-        PlayerPrefs.SetInt("gold" + i, GameManager.gold);
+        PlayerPrefs.SetInt("gold", GameManager.gold);
         // Keep the old level before it is overwritten; the achievement is credited with the number
         // of levels skipped (9 minus this).
         int addnum = GameManager.itemuprate[i];
@@ -385,7 +385,7 @@ public class Itemup : MonoBehaviour
     public void toUpItemSuc(int i)
     {
         GameManager.gold -= infos[i].gold;
-        PlayerPrefs.SetInt("gold" + i, GameManager.gold);
+        PlayerPrefs.SetInt("gold", GameManager.gold);
         // Level 9 is the top; callers return early at info.Length - 1, so info needs 10 entries
         // for 9 to be reached and no further.
         GameManager.itemuprate[i]++;

@@ -159,13 +159,8 @@ public class ScriptForEgame {
 		MyNGUI.Instance.gmts = gmts;
 		
 		
-		// Off Android the purchase is reported as succeeded at once with "1", so editor runs skip
-		// the pay SDK.
-		if (RuntimePlatform.Android == Application.platform) {
-			Android_Interface.instance.call_pay(gmts);
-		} else {
-			Callback.callbackstatic("1");
-		}
+		// The payment goes to the phone's pay SDK, whose result comes back through Callback.
+		Android_Interface.instance.call_pay(gmts);
 	}
 	
 	/// <summary>
