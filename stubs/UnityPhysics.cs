@@ -152,6 +152,8 @@ namespace UnityEngine
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders(mask))
 			{
+				// as in Unity, a collider that holds the ray's origin is not hit
+				if (c is BoxCollider box ? box.Contains(origin) : (origin - c.Center).magnitude < c.Radius) continue;
 				Vector3 oc = c.Center - origin;
 				float along = Vector3.Dot(oc, dir);
 				Vector3 closest = origin + dir * along;

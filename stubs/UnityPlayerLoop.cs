@@ -265,9 +265,10 @@ namespace UnityEngine
 			else o.destroyed = true;
 		}
 
+		// Back to no scene; what is kept on load stays, as the statics that hold it do.
 		public static void Reset()
 		{
-			foreach (GameObject go in roots.ToArray()) DestroyNow(go);
+			foreach (GameObject go in roots.ToArray()) if (!go.keepOnLoad) DestroyNow(go);
 			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
 			Time.timeScale = 1;
 			loadedLevelName = "";
