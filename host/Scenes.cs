@@ -189,7 +189,11 @@ public static class Scenes
 		}).ToArray();
 		jd.m_DyeingTables = Enum.GetValues<Jelly.TYPE_ID>().Where(t => t.ToString().StartsWith("Dyeing_")).Select(t => new JellysData.DyeingTable { dyeingType = t, transDyeing = Prefab("dyeingboom_" + t) }).ToArray();
 		jd.starTextures = Enumerable.Range(0, 4).Select(n => new JellysData.StarTexture { num = n, texture = new Texture2D(0, 0) }).ToArray();
-		Place("Gun", typeof(Gun));
+		// The board's layout that the scene sets: a hexagonal pitch of 0.7 across the rows (0.6
+		// between them, the code's default), the lose line below the tenth row, the gun under the board.
+		jd.h_interval = 0.7f;
+		jd.loseLine = 1.5f;
+		Place("Gun", typeof(Gun)).transform.position = new Vector3(0, 0, 4);
 		Place("Sence", typeof(Sence));
 		Place("Cages", typeof(Cages));
 		// The skill panel starts before the game UI, which may hide it (timed levels) before its Start.

@@ -1,0 +1,205 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Playing a level as the game joins it: the main menu reads the saved game, its start button opens
+// the map on the newest open level, the level's ready screen starts it, and the level scene plays.
+public class LevelTests : Engine
+{
+	const string UI = "UI Root (2D)/Camera/Anchor/";
+
+	// A new start of the game: the static state that the level flow reads comes back to its start
+	// values (loadGameData keeps them for the keys that this test's PlayerPrefs lack).
+	public LevelTests()
+	{
+		System.Array.Clear(GameManager.isRanked);
+		System.Array.Clear(GameManager.teachingMark);
+		System.Array.Fill(GameManager.rankbuttons_st, Rankbutton.State.Locked);
+		GameManager.rankbuttons_st[0] = Rankbutton.State.Ranking;
+		GameManager.isFirstFastMode = false;
+		RankData.rank = 0;
+		RankData.masterRank = RankData.tmpRank = -1;
+	}
+
+	// A player who has seen the first tutorials of the menu (84) and the map (0) and passed the
+	// levels before `level` (with 3 stars each) starts the game, opens the map and presses start
+	// on the ready screen of the newest open level.
+	static void Enter(int level)
+	{
+		PlayerPrefs.SetString("teachingMark84", "True");
+		PlayerPrefs.SetString("teachingMark0", "True");
+		for (int i = 0; i < level; i++)
+		{
+			PlayerPrefs.SetString("isRanked" + i, "True");
+			PlayerPrefs.SetInt("rankStarNum" + i, 3);
+		}
+		Load("animationscripts");
+		GameObject.Find(UI + "rankgamemodeb").SendMessage("OnClick");
+		PlayerLoop.Run(1);
+		Assert.Equal(level, RankData.rank);
+		RankSceneManager.instance.toShowLastGameReady();
+		// a fast level first plays its opening effect, then shows the ready screen
+		PlayerLoop.Run(RankData.instance.gamemode == RankData.GameMode.TimeMode ? 10 : 1);
+		// a tap takes away a map tutorial still shown over it (32, on energy, when it is not full)
+		Input.TouchAt(640, 360);
+		PlayerLoop.Run(0.1f);
+		Assert.False(newTeaching.instance.isTeaching(), "tutorial " + newTeaching.showTeachingIndex);
+		GameObject.Find(UI + "gameready/yesb").SendMessage("OnClick");
+		PlayerLoop.Run(4);
+	}
+
+	static Jelly[] Board() => JellysData.instance.m_jellyList.Cast<Jelly>().Where(j => j != null && j.m_type != Jelly.TYPE_ID.Obstacle).ToArray();
+
+	// Aims and fires as the game's own input code does (GameManager's aim, then the gun's shot).
+	static void Shoot(Vector3 at)
+	{
+		GameManager.instance.getGunShootDirection(at);
+		Gun.instance.toSetGunShoot();
+		PlayerLoop.Run(2);
+	}
+
+	[Fact]
+	public void EnteringALevelCostsOneEnergyAndBuildsItsBoardFromTheLevelData()
+	{
+		Enter(0);
+		Assert.Equal("gamescene", Application.loadedLevelName);
+		Assert.Equal(4, GameManager.strength);
+		Assert.Equal(4, PlayerPrefs.GetInt("strength"));
+
+		// rank1: six rows, 51 jellies with the peach in the middle of the first (farthest) row, and
+		// its three colours (16, 17 and 17 of them) shuffled among themselves
+		Jelly[] board = Board();
+		Assert.Equal(51, board.Length);
+		Jelly peach = Assert.Single(board, j => j.m_type == Jelly.TYPE_ID.Clearance_桃子);
+		Assert.Equal(board.Min(j => j.transform.position.z), peach.transform.position.z);
+		Assert.Equal(4, board.Count(j => j.transform.position.z == peach.transform.position.z && j.transform.position.x < peach.transform.position.x));
+		var colours = board.Where(j => j != peach).GroupBy(j => j.m_type).ToArray();
+		Assert.Subset(new[] { Jelly.TYPE_ID.RED, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.YELLOW }.ToHashSet(), colours.Select(g => g.Key).ToHashSet());
+		Assert.Equal(new[] { 16, 17, 17 }, colours.Select(g => g.Count()).OrderBy(n => n));
+		Assert.Equal(25, JellysData.instance.gameSteps);
+		Assert.Equal("25", GameObject.Find(UI + "gameui/steps").GetComponent<UILabel>().text);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
+	public void WithoutEnergyTheStartButtonOffersTheEnergyPackInsteadOfTheLevel()
+	{
+		// all five points spent just now: the refill clock is 5 x 30 min ahead
+		PlayerPrefs.SetInt("strength", 0);
+		PlayerPrefs.SetString("tilimills", ((System.DateTime.Now - new System.DateTime(1970, 1, 1)).TotalMilliseconds + 5 * 30 * 60 * 1000).ToString());
+		int offers = MyNGUI.Instance.UIParent.transform.childCount;
+		Enter(0);
+		Assert.Equal("newSelecthurdles", Application.loadedLevelName);
+		Assert.True(GameReady.instance.isShow());
+		Assert.Equal(0, GameManager.strength);
+		// off Android the push offer is on: the unlimited-energy pack pops up
+		Assert.Equal("wuxiantililibao", TuisongLibao.libao);
+		Assert.Equal(offers + 1, MyNGUI.Instance.UIParent.transform.childCount);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
+	public void AShotSpendsAStepAndOutOfStepsTheReviveOfferRunsOutIntoTheLoss()
+	{
+		Enter(1);
+		PlayerLoop.Run(4);
+		Jelly shot = GameManager.instance.m_getShootJelly;
+		Shoot(new Vector3(0, 0, -2));
+		Assert.Equal(24, JellysData.instance.gameSteps);
+		// it joined the board (or went with the match it made), and the next bubble is loaded
+		Assert.True(shot == null || JellysData.instance.m_jellyList.Contains(shot));
+		Assert.NotSame(shot, GameManager.instance.m_getShootJelly);
+		Assert.Equal(Jelly.State.BESHOOT, GameManager.instance.m_getShootJelly.m_state);
+		Assert.False(GameManager.instance.isGameWin);
+
+		// down to the last step (the game's step change, as a shot makes it), which is fired
+		JellysData.instance.updateSteps(-23);
+		Shoot(new Vector3(-1, 0, -2));
+		Assert.Equal(0, JellysData.instance.gameSteps);
+		Assert.False(fuhuoInterface.instance.isShow());
+
+		// the next shot finds no step: the revive offer counts down 5 s, then the level is lost
+		Shoot(new Vector3(1, 0, -2));
+		Assert.True(fuhuoInterface.instance.isShow());
+		Assert.False(loseInterface.instance.isShow());
+		PlayerLoop.Run(4);
+		Assert.True(loseInterface.instance.isShow());
+		Assert.Equal(0, JellysData.instance.gameSteps);
+		Assert.Equal(1, PlayerPrefs.GetInt("loseGameNum1"));
+		Assert.False(PlayerPrefs.HasKey("isRanked1"));
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
+	public void TheFirstLevelsTutorialShotDropsThePeachWinsAndSavesTheLevelAsPassed()
+	{
+		Enter(0);
+		PlayerLoop.Run(4);
+		// tutorial 67 ("hit the UFO"), a tap, then 76 whose finger fires straight ahead
+		Assert.True(newTeaching.instance.isTeaching(67));
+		Input.TouchAt(640, 360);
+		PlayerLoop.Run(1);
+		GameObject.Find(UI + "newTeaching/teach76/finger").SendMessage("OnClick");
+		PlayerLoop.Run(0.5f);
+		Assert.True(GameManager.instance.isGameWin);
+		Assert.Empty(Board());
+		Assert.False(WinInterface.instance.isShow());
+
+		// the steps left are fired off as a bonus, then the win interface shows and the level is saved
+		for (int i = 0; i < 30 && !WinInterface.instance.isShow(); i++) PlayerLoop.Run(1);
+		Assert.True(WinInterface.instance.isShow());
+		Assert.Equal(0, JellysData.instance.gameSteps);
+		Assert.True(GameManager.isRanked[0]);
+		Assert.Equal("True", PlayerPrefs.GetString("isRanked0"));
+		Assert.Equal(Rankbutton.State.Ranking, GameManager.rankbuttons_st[1]);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
+	public void TheBossLevelStartsInBossModeOnItsTimerInsteadOfSteps()
+	{
+		// the boss tutorials (70, 8 to 11, 36) were seen before: nothing holds the timer
+		foreach (int t in new[] { 8, 9, 10, 11, 36, 70 }) PlayerPrefs.SetString("teachingMark" + t, "True");
+		Enter(7);
+		Assert.Equal(RankData.GameMode.BossMode, RankData.instance.gamemode);
+		Assert.True(JellysData.instance.isBossRank());
+		Transform gameui = GameObject.Find(UI + "gameui").transform;
+		UILabel timer = gameui.Find("bosstime").GetComponent<UILabel>();
+		Assert.True(timer.enabled);
+		Assert.Equal("120", timer.text);
+		Assert.True(gameui.Find("Sprite (boss-血条)").GetComponent<UISprite>().enabled);
+		Assert.False(gameui.Find("steps").gameObject.activeSelf);
+
+		// the timer runs once the opening is over, a second a second
+		PlayerLoop.Run(4);
+		int left = GameUi.instance.bossTimer;
+		Assert.InRange(left, 110, 119);
+		PlayerLoop.Run(5);
+		Assert.InRange(GameUi.instance.bossTimer, left - 6, left - 4);
+		Assert.Equal("" + GameUi.instance.bossTimer, timer.text);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
+	public void TheFastLevelKeepsPushingRowsDownAndItsFirstRunEndsInTheFastModeLoss()
+	{
+		Enter(4);
+		Assert.Equal("gamescene", Application.loadedLevelName);
+		Assert.Equal(RankData.GameMode.TimeMode, RankData.instance.gamemode);
+		Assert.False(GameObject.Find(UI + "gameui").transform.Find("stepsk").gameObject.activeSelf);
+		Assert.False(GameObject.Find(UI + "gameui/bosstime").GetComponent<UILabel>().enabled);
+
+		PlayerLoop.Run(4);
+		float front = Board().Max(j => j.transform.position.z);
+		Input.TouchAt(640, 360);
+		PlayerLoop.Run(3);
+		Assert.True(Board().Max(j => j.transform.position.z) > front);
+
+		// the warning tutorial (71) holds the rows while it shows; a tap takes it away
+		for (int i = 0; i < 60 && !loseInterface.instance.isShow(); i++) { Input.TouchAt(640, 360); PlayerLoop.Run(1); }
+		Assert.True(loseInterface.instance.isShow());
+		Assert.False(fuhuoInterface.instance.isShow());
+		Assert.Equal("True", PlayerPrefs.GetString("isFirstFastMode"));
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+}
