@@ -1,21 +1,38 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts from an empty scene and its own PlayerPrefs file.
+// Each test is a new start of the game: an empty scene, the game's statics as the program starts
+// with them, and its own PlayerPrefs file.
 public abstract class Engine : IDisposable
 {
+	static readonly List<(FieldInfo field, object value)> statics = typeof(GameManager).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsInitOnly && !f.IsLiteral)
+		.Select(f => (f, Copy(f.GetValue(null)))).ToList();
+
+	static object Copy(object value) => value is Array a ? a.Clone() : value;
+
 	protected Engine()
 	{
 		PlayerLoop.Reset();
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
-		PlayerPrefs.Reload();
-		// a new start of the game: its data are read again from this test's PlayerPrefs
-		GameManager.isLoadGameData = true;
+		NewStart();
 		Debug.exceptionCount = 0;
+	}
+
+	// The next start of the program: its statics as it starts, reading what the last one saved.
+	protected static void NewStart()
+	{
+		foreach (var (field, value) in statics) field.SetValue(null, Copy(value));
+		PlayerPrefs.Reload();
 	}
 
 	// Loads a scene of the host's scene table, as the game does, and runs its first frames.

@@ -10,17 +10,6 @@ public class LevelTests : Engine
 
 	// A new start of the game: the static state that the level flow reads comes back to its start
 	// values (loadGameData keeps them for the keys that this test's PlayerPrefs lack).
-	public LevelTests()
-	{
-		System.Array.Clear(GameManager.isRanked);
-		System.Array.Clear(GameManager.teachingMark);
-		System.Array.Fill(GameManager.rankbuttons_st, Rankbutton.State.Locked);
-		GameManager.rankbuttons_st[0] = Rankbutton.State.Ranking;
-		GameManager.isFirstFastMode = false;
-		RankData.rank = 0;
-		RankData.masterRank = RankData.tmpRank = -1;
-	}
-
 	// A player who has seen the first tutorials of the menu (84) and the map (0) and passed the
 	// levels before `level` (with 3 stars each) starts the game, opens the map and presses start
 	// on the ready screen of the newest open level.

@@ -21,8 +21,7 @@ public class MainMenuTests : Engine
 		Assert.NotNull(RankSceneManager.instance);
 
 		// a new start reads what the first saved: no tutorial, and the start button opens the map
-		PlayerPrefs.Reload();
-		GameManager.isLoadGameData = true;
+		NewStart();
 		Load("animationscripts");
 		Assert.False(newTeaching.instance.isTeaching());
 		GameObject.Find(Start).SendMessage("OnClick");

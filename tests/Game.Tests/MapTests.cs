@@ -3,31 +3,9 @@ using UnityEngine;
 using Xunit;
 
 // The level map (newSelecthurdles) and its panels: energy, sign-in, items, upgrades, shop, book, stars.
-public class MapTests : Engine, IDisposable
+public class MapTests : Engine
 {
 	const string UI = "UI Root (2D)/Camera/Anchor/";
-
-	// GameManager keeps the saved state in statics that outlive a test, and a new start reads only the
-	// keys that are saved: those that these tests save are put back as a first start has them.
-	public MapTests() => FirstStart();
-
-	void IDisposable.Dispose()
-	{
-		FirstStart();
-		Dispose();
-	}
-
-	static void FirstStart()
-	{
-		foreach (bool[] marks in new[] { GameManager.teachingMark, GameManager.isqd, GameManager.isRanked, GameManager.isShowedNewFunction, GameManager.isRankStarItemOpen, GameManager.isBuyed_libao })
-			Array.Clear(marks);
-		for (int i = 0; i < GameManager.rankbuttons_st.Length; i++)
-			GameManager.rankbuttons_st[i] = i == 0 ? Rankbutton.State.Ranking : Rankbutton.State.Locked;
-		GameManager.lasttimes = 0;
-		GameManager.isGodRegistration = false;
-		GameManager.isEnterGame = false;
-		StarsFunction.starsFunctionSelectIndex = -1;
-	}
 
 	// A start of a player who has seen every tutorial: the menu, then its start button to the map.
 	static void StartToTheMap()
@@ -37,14 +15,6 @@ public class MapTests : Engine, IDisposable
 		GameObject.Find(UI + "rankgamemodeb").SendMessage("OnClick");
 		PlayerLoop.Run(2);
 		Assert.Equal("newSelecthurdles", Application.loadedLevelName);
-	}
-
-	// The next start of the game, which reads what this one saved.
-	static void Restart()
-	{
-		PlayerPrefs.Reload();
-		GameManager.isLoadGameData = true;
-		FirstStart();
 	}
 
 	static double Now() => (DateTime.Now - new DateTime(1970, 1, 1)).TotalMilliseconds;
@@ -87,7 +57,7 @@ public class MapTests : Engine, IDisposable
 		Assert.StartsWith("24:", Label("Panel2/tilitime"));
 
 		// a day later it is full, and no more
-		Restart();
+		NewStart();
 		PlayerPrefs.SetString("tilimills", (Now() - 24 * 3600000).ToString());
 		StartToTheMap();
 		Assert.Equal("5/5", Label("Panel2/tilinum"));
@@ -149,14 +119,14 @@ public class MapTests : Engine, IDisposable
 		Assert.Equal(200, GameManager.gold);
 
 		// the same day, a new start offers no second reward
-		Restart();
+		NewStart();
 		StartToTheMap();
 		Click(GameObject.Find(UI + "Panel2/buttons/Registrationb").transform);
 		PlayerLoop.Run(1.5f);
 		Assert.False(Registration.instance.transform.Find("receiveb").gameObject.activeSelf);
 
 		// the next day (when the events open first, in 3 s) gives the second day's reward
-		Restart();
+		NewStart();
 		PlayerPrefs.SetString("lasttimes", (GameManager.getNowDays() - 1).ToString());
 		StartToTheMap();
 		PlayerLoop.Run(3);
@@ -215,7 +185,7 @@ public class MapTests : Engine, IDisposable
 		Assert.Equal(150, GameManager.gold);
 
 		// a new start keeps the level and what it cost
-		Restart();
+		NewStart();
 		StartToTheMap();
 		Assert.Equal(1, GameManager.itemuprate[0]);
 		Assert.Equal(150, GameManager.gold);
