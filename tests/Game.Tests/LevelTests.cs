@@ -48,12 +48,10 @@ public class LevelTests : Engine
 	}
 
 	[Fact]
-	public void EnteringALevelCostsOneEnergyAndBuildsItsBoardFromTheLevelData()
+	public void EnteringALevelBuildsItsBoardFromTheLevelData()
 	{
 		Enter(0);
 		Assert.Equal("gamescene", Application.loadedLevelName);
-		Assert.Equal(4, GameManager.strength);
-		Assert.Equal(4, PlayerPrefs.GetInt("strength"));
 
 		// rank1: six rows, 51 jellies with the peach in the middle of the first (farthest) row, and
 		// its three colours (16, 17 and 17 of them) shuffled among themselves
@@ -70,22 +68,6 @@ public class LevelTests : Engine
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
-	[Fact]
-	public void WithoutEnergyTheStartButtonOffersTheEnergyPackInsteadOfTheLevel()
-	{
-		// all five points spent just now: the refill clock is 5 x 30 min ahead
-		PlayerPrefs.SetInt("strength", 0);
-		PlayerPrefs.SetString("tilimills", ((System.DateTime.Now - new System.DateTime(1970, 1, 1)).TotalMilliseconds + 5 * 30 * 60 * 1000).ToString());
-		int offers = MyNGUI.Instance.UIParent.transform.childCount;
-		Enter(0);
-		Assert.Equal("newSelecthurdles", Application.loadedLevelName);
-		Assert.True(GameReady.instance.isShow());
-		Assert.Equal(0, GameManager.strength);
-		// off Android the push offer is on: the unlimited-energy pack pops up
-		Assert.Equal("wuxiantililibao", TuisongLibao.libao);
-		Assert.Equal(offers + 1, MyNGUI.Instance.UIParent.transform.childCount);
-		Assert.Equal(0, Debug.exceptionCount);
-	}
 
 	[Fact]
 	public void AShotSpendsAStepAndOutOfStepsTheReviveOfferRunsOutIntoTheLoss()

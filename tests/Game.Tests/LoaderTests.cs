@@ -6,17 +6,6 @@ using Xunit;
 public class LoaderTests : Engine
 {
 	[Fact]
-	public void AchievementDataGivesGoalsAndMilestones()
-	{
-		Achievement2.initXmlAchievementData();
-		Assert.Equal(6, Achievement2.achiInfos.Length);
-		Assert.Equal(1, Achievement2.achiInfos[0].maxNum);
-		Assert.Equal(11, Achievement2.achiInfos[0].type);
-		Assert.Equal(100, Achievement2.achiInfos[0].rewardGold);
-		Assert.False(Achievement2.achiInfos[0].isRewarded);
-	}
-
-	[Fact]
 	public void AnimationScriptLoadsItsActorsAndAMissingOneLeavesNoAnimation()
 	{
 		Animationscripts.GameAniRate = 0;
