@@ -160,15 +160,13 @@ namespace UnityEngine
 				float off = (c.Center - closest).magnitude, r = c.Radius;
 				if (along < -r || off > r) continue;
 				if (c is BoxCollider b && !b.Contains(closest)) continue;
-				float d = Math.Max(0, along - (float)Math.Sqrt(Math.Max(0, r * r - off * off)));
-				if (c is BoxCollider) d = Math.Max(0, along - b_Extent(c, -dir));
+				float d = Math.Max(0, along - (c is BoxCollider ? c.Extent(-dir) : (float)Math.Sqrt(Math.Max(0, r * r - off * off))));
 				if (d > distance) continue;
 				Vector3 p = origin + dir * d;
 				hits.Add(new RaycastHit { collider = c, point = p, distance = d, normal = (p - c.Center).normalized });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
-		static float b_Extent(Collider c, Vector3 dir) => c.Extent(dir);
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius) => OverlapSphere(position, radius, DefaultRaycastLayers);
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int mask) =>
