@@ -68,7 +68,6 @@ namespace UnityEngine
 		static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static float fixedTime;
-		internal static float levelLoadTime;
 
 		// Scene table: each scene's name, in build order, and what builds it.
 		public static readonly List<(string name, Action build)> Scenes = new List<(string, Action)>();
@@ -290,7 +289,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in roots.ToArray()) if (!go.keepOnLoad) DestroyNow(go);
 			loadedLevelName = name;
-			levelLoadTime = Time.time;
 			building = new List<MonoBehaviour>();
 			try { Scenes.First(s => s.name == name).build(); }
 			finally
