@@ -73,6 +73,17 @@ public static class Scenes
 		Place("Houtaijianting", typeof(Houtaijianting));
 	}
 
+	// The panels that both the map and the levels hold: the shop with its gift packs, the energy and
+	// item shop, the teaching book and the item upgrades.
+	static void Shops()
+	{
+		Place(UI + "gameshop", typeof(GameShop));
+		Place(UI + "gameshop/libao", typeof(ItemShop));
+		Place(UI + "taskinshop", typeof(Taskinshop));
+		Place(UI + "bookui", typeof(TeachingBook));
+		ItemUpgrades();
+	}
+
 	// The four items that Itemup raises: ten levels each, with a text per level and the price of a level
 	// (the scene's texts and prices are not known: plain ones, a flat 100).
 	static void ItemUpgrades() =>
@@ -144,11 +155,7 @@ public static class Scenes
 		Place(UI + "Panel2/buttons/huodong", typeof(HuodongAni));
 		Place("FlyInScene/flyer", typeof(AroundMove));
 		Place(UI + "huodong", typeof(Huodong));
-		Place(UI + "gameshop", typeof(GameShop));
-		Place(UI + "gameshop/libao", typeof(ItemShop));
-		Place(UI + "bookui", typeof(TeachingBook));
-		Place(UI + "taskinshop", typeof(Taskinshop));
-		ItemUpgrades();
+		Shops();
 		Place(UI + "ranklockui", typeof(RankLockUi));
 		Place(UI + "winpushui", typeof(WinPushUi));
 		// The six items offered before a level (ids 0-5: GameManager's itemnum_line, _step, _wild, _clean,
@@ -214,11 +221,7 @@ public static class Scenes
 		Place(UI + "stv_starexplanation", typeof(Stv_StarExplanation));
 		Place(UI + "backtimeclock", typeof(BackTimeClock));
 		Place(UI + "pushui", typeof(PushUi));
-		ItemUpgrades();
-		Place(UI + "gameshop", typeof(GameShop));
-		Place(UI + "gameshop/libao", typeof(ItemShop));
-		Place(UI + "taskinshop", typeof(Taskinshop));
-		Place(UI + "bookui", typeof(TeachingBook));
+		Shops();
 		Place("changjing_juese", typeof(changjing_juese));
 		// The factory's conveyor belt and backdrop, which the board drives.
 		if (landscape == Sence.SenceType.Factory)
