@@ -275,24 +275,16 @@ namespace UnityEngine
 		internal bool awoken, started, enableCalled;
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-		public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine, null);
+		public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
 		public Coroutine StartCoroutine(string method, object value)
 		{
 			MethodInfo m = PlayerLoop.Method(GetType(), method);
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-			return PlayerLoop.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), method);
+			return PlayerLoop.StartCoroutine(this, (IEnumerator)m.Invoke(this, args));
 		}
-		public void StopCoroutine(string method) { foreach (Coroutine c in coroutines) if (c.method == method) c.done = true; }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines) if (c.stack.Contains(routine)) c.done = true; }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
 
-		public void Invoke(string method, float time) => PlayerLoop.Invoke(this, method, time, -1);
-		public void CancelInvoke() => PlayerLoop.CancelInvoke(this, null);
-		public void CancelInvoke(string method) => PlayerLoop.CancelInvoke(this, method);
-		public bool IsInvoking(string method) => PlayerLoop.IsInvoking(this, method);
-		public bool IsInvoking() => PlayerLoop.IsInvoking(this, null);
 		public static void print(object message) => Debug.Log(message);
 	}
 

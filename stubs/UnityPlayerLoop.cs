@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop (UnityEngine is not in this project): life cycle, coroutines, Invoke,
+// Stand-in for Unity's player loop (UnityEngine is not in this project): life cycle, coroutines,
 // Destroy, scenes, Time and Debug. The host (host/) registers the scenes and runs the frames.
 using System;
 using System.Collections;
@@ -16,7 +16,6 @@ namespace UnityEngine
 	public class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done, endOfFrame;
 		internal int resumeFrame;
@@ -64,7 +63,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(MonoBehaviour target, string method, float time, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
 		static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static float fixedTime;
@@ -107,7 +105,7 @@ namespace UnityEngine
 			{
 				ParameterInfo[] ps = m.GetParameters();
 				object r = m.Invoke(mb, ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) });
-				if (r is IEnumerator e && mb.gameObject.activeInHierarchy) StartCoroutine(mb, e, name);
+				if (r is IEnumerator e && mb.gameObject.activeInHierarchy) StartCoroutine(mb, e);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 			catch (Exception e) { Debug.LogException(e); }
@@ -169,9 +167,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, method = method };
+			Coroutine co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			owner.coroutines.Add(co);
 			coroutines.Add(co);
@@ -219,21 +217,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Invoke(MonoBehaviour mb, string method, float time, float repeat) => invokes.Add((mb, method, Time.time + time, repeat));
-		internal static void CancelInvoke(MonoBehaviour mb, string method) => invokes.RemoveAll(i => i.target == mb && (method == null || i.method == method));
-		internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Any(i => i.target == mb && (method == null || i.method == method));
-		static void RunInvokes()
-		{
-			foreach (var inv in invokes.ToArray())
-			{
-				if (inv.time > Time.time || !invokes.Contains(inv)) continue;
-				invokes.Remove(inv);
-				if (!inv.target) continue;
-				if (inv.repeat >= 0) invokes.Add((inv.target, inv.method, inv.time + Math.Max(inv.repeat, 0.0001f), inv.repeat));
-				if (inv.target.gameObject.activeInHierarchy || inv.repeat < 0) Call(inv.target, inv.method);
-			}
-		}
-
 		internal static void Destroy(Object o, float delay) { if (o) destroyQueue.Add((o, Time.time + delay)); }
 		internal static void DestroyNow(Object o)
 		{
@@ -254,7 +237,6 @@ namespace UnityEngine
 					if (mb.gameObject.activeInHierarchy) Deactivate(mb);
 					if (mb.awoken) Call(mb, "OnDestroy");
 					mb.StopAllCoroutines();
-					CancelInvoke(mb, null);
 					behaviours.Remove(mb);
 				}
 				c.destroyed = true;
@@ -268,7 +250,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in roots.ToArray()) if (!go.keepOnLoad) DestroyNow(go);
-			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+			coroutines.Clear(); destroyQueue.Clear();
 			Time.timeScale = 1;
 			loadedLevelName = "";
 			pendingLoad = null;
@@ -319,7 +301,6 @@ namespace UnityEngine
 			}
 			Input.BeginFrame();
 			foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "Update");
-			RunInvokes();
 			RunCoroutines(false);
 			foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "LateUpdate");
 			RunCoroutines(true);
