@@ -174,6 +174,11 @@ public static class Scenes
 		Place(UI + "paihangbang", typeof(paihangbang));
 		Place(UI + "libao_ad", typeof(LiBao_AD));
 		Place(UI + "meirirenwu", typeof(meirirenwu));
+		// The player's nickname (UserInfo's name): an input whose label the word filter reads.
+		UIInput nick = Put<UIInput>(UI + "userinfo/user_name");
+		nick.gameObject.AddComponent<user_name>();
+		nick.label = nick.transform.Find("UILabel").GetComponent<UILabel>();
+		nick.functionName = "OnInputOk";
 		// Camera.main, through which a touch picks a level button.
 		Place("Main Camera", typeof(Camera)).tag = "MainCamera";
 	}

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's widgets, panel, button, scroll bar, grid, UIEventListener and NGUITools (outside code, not in this project): they keep what the scripts set.
+// Stand-in for NGUI's widgets, panel, input, button, scroll bar, grid, UIEventListener and NGUITools (outside code, not in this project): they keep what the scripts set.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,6 +32,21 @@ public class UIPanel : MonoBehaviour
 	float mAlpha = 1f;
 
 	public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
+}
+
+// A text input: what is typed shows in its label, and on submit the function is sent with the text to
+// the receiver (its own object when none is set).
+public class UIInput : MonoBehaviour
+{
+	public UILabel label;
+	public GameObject eventReceiver;
+	public string functionName = "OnSubmit";
+
+	public void Submit(string text)
+	{
+		label.text = text;
+		(eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, text, SendMessageOptions.DontRequireReceiver);
+	}
 }
 
 public class UIButton : MonoBehaviour

@@ -14,7 +14,8 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform =>
 			OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-		public static void Quit() => PlayerPrefs.Save();
+		// The program ends after this frame (PlayerLoop.quit), with what was saved.
+		public static void Quit() { PlayerPrefs.Save(); PlayerLoop.quit = true; }
 		public static void LoadLevel(string name) => PlayerLoop.LoadLevel(name);
 		public static void LoadLevel(int index) => PlayerLoop.LoadLevel(PlayerLoop.SceneName(index));
 		public static AsyncOperation LoadLevelAsync(string name) => PlayerLoop.LoadLevel(name);
@@ -48,17 +49,32 @@ namespace UnityEngine
 			pending.Enqueue(() => { down.Add(key); held.Add(key); });
 			pending.Enqueue(() => { held.Remove(key); up.Add(key); });
 		}
-		public static void TouchAt(float x, float y)
+		public static void TouchAt(float x, float y) => Drag(x, y, 0, 0, 0);
+		// A touch that begins at x y, moves by dx dy over the given frames (the mouse held) and ends there.
+		public static void Drag(float x, float y, float dx, float dy, int frames)
 		{
-			Vector2 p = new Vector2(x, y);
+			Vector2 p = new Vector2(x, y), step = new Vector2(dx, dy) / Math.Max(frames, 1);
 			pending.Enqueue(() => { mousePosition = p; mouseDown = mouseHeld = true; touches = new[] { new Touch { position = p, phase = TouchPhase.Began } }; });
-			pending.Enqueue(() => { mouseHeld = false; mouseUp = true; touches = new[] { new Touch { position = p, phase = TouchPhase.Ended } }; });
+			for (int i = 1; i <= frames; i++)
+			{
+				Vector2 at = p + step * i;
+				pending.Enqueue(() => { mousePosition = at; touches = new[] { new Touch { position = at, deltaPosition = step, phase = TouchPhase.Moved } }; });
+			}
+			Vector2 end = p + step * frames;
+			pending.Enqueue(() => { mouseHeld = false; mouseUp = true; touches = new[] { new Touch { position = end, phase = TouchPhase.Ended } }; });
 		}
+		// An event that the host raises on an object (a click, a press) reaches it in the next frame's
+		// input, after the Start of what was switched on, as in Unity.
+		public static void Raise(Action e) => pending.Enqueue(e);
 		internal static void BeginFrame()
 		{
 			down.Clear(); up.Clear(); mouseDown = mouseUp = false;
 			if (!mouseHeld) touches = new Touch[0];
-			if (pending.Count > 0) pending.Dequeue()();
+			if (pending.Count > 0)
+			{
+				try { pending.Dequeue()(); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
 		}
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);

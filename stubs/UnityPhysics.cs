@@ -235,6 +235,11 @@ namespace UnityEngine
 			Vector3 local = new Vector3((p.x - Screen.width / 2f) / Unit, (p.y - Screen.height / 2f) / Unit, p.z);
 			return transform.position + transform.rotation * local;
 		}
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			return new Vector3(local.x * Unit + Screen.width / 2f, local.y * Unit + Screen.height / 2f, local.z);
+		}
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), transform.forward);
 	}
 }

@@ -66,6 +66,8 @@ namespace UnityEngine
 		static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static float fixedTime;
+		// Set by Application.Quit: no more frames run and the host ends.
+		public static bool quit;
 
 		// Scene table: each scene's name, in build order, and what builds it.
 		public static readonly List<(string name, Action build)> Scenes = new List<(string, Action)>();
@@ -254,6 +256,7 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			loadedLevelName = "";
 			pendingLoad = null;
+			quit = false;
 		}
 
 		// Scenes: the objects that are not kept on load go, and the named scene is built from the table.
@@ -318,7 +321,7 @@ namespace UnityEngine
 		// Runs frames of 1/30 s for the given time.
 		public static void Run(float seconds)
 		{
-			for (float t = 0; t < seconds; t += 1 / 30f) Frame(1 / 30f);
+			for (float t = 0; t < seconds && !quit; t += 1 / 30f) Frame(1 / 30f);
 		}
 	}
 }

@@ -29,4 +29,21 @@ public class MainMenuTests : Engine
 		Assert.Equal("newSelecthurdles", Application.loadedLevelName);
 		Assert.Equal(0, Debug.exceptionCount);
 	}
+
+	[Fact]
+	public void ANewPlayerIsLedFromTheMenuToTheFirstLevelsReadyScreenByTheHostsCommands()
+	{
+		Load("animationscripts");
+		Program.Command("click UI Root (2D)/Camera/Anchor/newTeaching/teach84/finger");
+		Program.Command("wait 3");
+		// the map's first tutorial (0) waits for an upward drag, the second (1) for its finger
+		Assert.True(newTeaching.instance.isTeaching(0));
+		Program.Command("drag 640 300 0 200");
+		Assert.True(newTeaching.instance.isTeaching(1));
+		Program.Command("click UI Root (2D)/Camera/Anchor/newTeaching/teach1/finger");
+		Program.Command("wait 2");
+		Assert.True(GameReady.instance.isShow());
+		Assert.Equal("1", GameObject.Find("UI Root (2D)/Camera/Anchor/gameready/RankID/rank").GetComponent<UILabel>().text);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
 }
