@@ -117,7 +117,7 @@ public static class Program
 		Console.WriteLine("== scene " + Application.loadedLevelName + ", " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s");
 		Transform[] all = Active().ToArray();
 		Dictionary<string, int> shared = all.GroupBy(PathOf).Where(g => g.Count() > 1).ToDictionary(g => g.Key, g => 0);
-		Camera cam = Camera.main;
+		Camera[] cams = UnityEngine.Object.FindObjectsOfType<Camera>().OrderBy(c => c != Camera.main).ToArray();
 		foreach (Transform t in all)
 		{
 			GameObject go = t.gameObject;
@@ -127,12 +127,12 @@ public static class Program
 			string text = label != null ? label.text : go.GetComponents<TextMesh>().FirstOrDefault()?.text ?? go.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text;
 			bool click = go.GetComponents<UIEventListener>().Any(l => l.onClick != null);
 			Vector3 at = default;
-			bool touch = cam != null && go.GetComponents<Collider>().Any(c =>
+			bool touch = go.GetComponents<Collider>().Any(c => cams.Any(cam =>
 			{
 				at = cam.WorldToScreenPoint(c.Center);
-				return c.Live && at.x >= 0 && at.x <= Screen.width && at.y >= 0 && at.y <= Screen.height
+				return c.Live && cam.enabled && at.x >= 0 && at.x <= Screen.width && at.y >= 0 && at.y <= Screen.height
 					&& Physics.RaycastAll(cam.ScreenPointToRay(at), cam.farClipPlane, ~0).Any(h => h.collider == c);
-			});
+			}));
 			if (scripts == "" && string.IsNullOrEmpty(text) && string.IsNullOrEmpty(sprite?.spriteName) && !click && !touch) continue;
 			string path = PathOf(t);
 			if (shared.ContainsKey(path)) path += " #" + ++shared[path];

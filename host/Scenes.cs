@@ -46,6 +46,14 @@ public static class Scenes
 		return go.transform;
 	}
 
+	// An object that a touch picks by its tag, through a sphere collider of the given radius.
+	static Transform Touchable(Transform t, string tag, float radius)
+	{
+		t.tag = tag;
+		t.gameObject.AddComponent<SphereCollider>().radius = radius;
+		return t;
+	}
+
 	// A prefab that this scene holds: a plain object under an inactive holder, with just the given
 	// scripts and the children placed under it (their clones find no other child).
 	static GameObject holder;
@@ -80,7 +88,14 @@ public static class Scenes
 		Place(UI + "gameshop", typeof(GameShop));
 		Place(UI + "gameshop/libao", typeof(ItemShop));
 		Place(UI + "taskinshop", typeof(Taskinshop));
-		Place(UI + "bookui", typeof(TeachingBook));
+		// The teaching book flies before the main camera to open; a touch picks its tabs, page turns and
+		// close by their tags.
+		TeachingBook book = Put<TeachingBook>(UI + "bookui");
+		book.trans_label_b = Touchable(Prefab("label_b", typeof(BookLabel_b)), "book_b_label", 0.3f);
+		book.trans_label_s = Touchable(Prefab("label_s", typeof(BookLabel_s)), "book_s_label", 0.2f);
+		Touchable(book.transform.Find("next"), "book_s_nextpage", 0.2f).localPosition = new Vector3(-1.75f, 0.41f, 1.5f);
+		Touchable(book.transform.Find("previous"), "book_s_previous", 0.2f).localPosition = new Vector3(-1.75f, 0.41f, -2.1f);
+		Touchable(book.transform.Find("close"), "book_close", 0.2f).localPosition = new Vector3(1.7f, 0.44f, -2);
 		ItemUpgrades();
 	}
 
@@ -123,28 +138,41 @@ public static class Scenes
 		Put<SceneMainMenu>("SceneMainMenu").trans_scene = new[] { Prefab("scene0", typeof(MatAlpha)), Prefab("scene1", typeof(MatAlpha)), Prefab("scene2", typeof(MatAlpha)) };
 	}
 
+	// A point on the rim of a map piece (its radius 9.14 as RankSceneManager's originalPoint), the
+	// given degrees round from the piece's start.
+	static Vector3 Rim(float x, float degrees) => new Vector3(x, 9.14f * Mathf.Sin(degrees * Mathf.Deg2Rad), -9.14f * Mathf.Cos(degrees * Mathf.Deg2Rad));
+
 	static void LevelMap()
 	{
+		// Camera.main, through which a touch picks a level button: it faces the wheel's rim where the
+		// chosen level comes to rest (35 degrees round) and the teaching book's place before it. It is
+		// the scene's first object, the one that GameObject.Find("Main Camera") finds.
+		GameObject camera = Place("Main Camera", typeof(Camera));
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 7.5f, -28);
 		Common();
 		LevelData();
 		Story();
 		RankSceneManager rsm = Put<RankSceneManager>("RankSceneManager");
-		// The map wheel: 26 pieces of 5 level buttons each, the 26*5 levels of GameManager's tables;
-		// a master level's button on piece 1 (rankM1 is the one master level), gift boxes on the first
-		// 17 pieces (the map has 16 levels that open one, plus the first).
+		// The map wheel: 26 pieces of 5 level buttons each, the 26*5 levels of GameManager's tables,
+		// 9 degrees apart on the rim (a piece turns 45); a master level's button on piece 1 (rankM1 is
+		// the one master level), gift boxes on the first 17 pieces (the map has 16 levels that open one,
+		// plus the first). Each is touched through its collider; the boss levels' buttons run their
+		// animation.
 		rsm.trans_rs = Enumerable.Range(0, 26).Select(i =>
 		{
 			Transform rs = Closed("rankscene" + i, typeof(RankScene));
 			rs.GetComponent<RankScene>().id = i;
 			rs.GetComponent<RankScene>().buttonNum = 5;
-			string[] buttons = Enumerable.Range(0, 5).Select(j => "RankButton" + j).ToArray();
-			foreach (string b in i == 1 ? buttons.Append("RankButton_m") : buttons)
+			for (int j = 0; j < (i == 1 ? 6 : 5); j++)
 			{
-				GameObject rb = Place("prefabs/rankscene" + i + "/" + b, typeof(Rankbutton));
+				GameObject rb = Place("prefabs/rankscene" + i + "/" + (j < 5 ? "RankButton" + j : "RankButton_m"), typeof(Rankbutton), typeof(SphereCollider));
 				rb.GetComponent<Rankbutton>().stTexture = new[] { Resources.Load<Texture>("rank_open"), Resources.Load<Texture>("rank_locked") };
 				rb.tag = "rankbutton";
+				rb.transform.localPosition = j < 5 ? Rim(0, 4 + 9 * j) : Rim(2, 17.5f);
+				if (j < 5 && GameManager.bossrankid.Contains(i * 5 + j)) rb.AddComponent<Rs_BossRbAni>().rankid = i * 5 + j;
 			}
-			if (i < 17) Place("prefabs/rankscene" + i + "/libaob");
+			if (i < 17) Place("prefabs/rankscene" + i + "/libaob", typeof(SphereCollider)).transform.localPosition = Rim(2, 40);
 			return rs;
 		}).ToArray();
 		rsm.line = new[] { Prefab("line_ranked"), Prefab("line_open") };
@@ -163,6 +191,14 @@ public static class Scenes
 		GameReady gr = Put<GameReady>(UI + "gameready");
 		gr.icontypes = gr.itemtitles = new[] { "line", "step", "wild", "clean", "tili", "time" };
 		gr.gold = new[] { 100, 100, 100, 100, 100, 100 };
+		// An item's bar is picked by a touch through the UI camera, NGUI's: a pixel a unit, its near
+		// plane behind the flat UI.
+		gr.trans_readyItems = Prefab("readyitem", typeof(GameReadyItem), typeof(BoxCollider));
+		gr.trans_readyItems.tag = "GameReadyItem";
+		gr.trans_readyItems.GetComponent<BoxCollider>().size = new Vector3(120, 120, 1);
+		Camera ui = Put<Camera>("UI Root (2D)/Camera");
+		ui.orthographicSize = 360;
+		ui.nearClipPlane = -10;
 		Place(UI + "starsfunction", typeof(StarsFunction));
 		Place(UI + "starsfunctiontips", typeof(StarsFunctionTips));
 		Place(UI + "registration", typeof(Registration));
@@ -179,16 +215,28 @@ public static class Scenes
 		nick.gameObject.AddComponent<user_name>();
 		nick.label = nick.transform.Find("UILabel").GetComponent<UILabel>();
 		nick.functionName = "OnInputOk";
-		// Camera.main, through which a touch picks a level button.
-		Place("Main Camera", typeof(Camera)).tag = "MainCamera";
 	}
 
 	static void Level(Sence.SenceType landscape)
 	{
+		// The camera behind the gun, looking down on the board, with the teaching book's place before it;
+		// the scene's first object, the one that GameObject.Find("Main Camera") finds.
+		GameObject camera = Place("Main Camera", typeof(Camera), typeof(MainCamera));
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 10.4f, 7.9f);
+		camera.transform.eulerAngles = new Vector3(52, 180, 0);
 		Common();
 		LevelData();
-		Place("Main Camera", typeof(Camera), typeof(MainCamera)).tag = "MainCamera";
 		GameManager gm = Put<GameManager>("GameManager");
+		// A touch aims and fires through the ground under the board (layer 8) and swaps the bubble
+		// through the gun (layer 9): triggers, which nothing rests on.
+		GameObject ground = Place("Ground", typeof(BoxCollider));
+		ground.layer = 8;
+		ground.GetComponent<BoxCollider>().isTrigger = true;
+		ground.transform.localScale = new Vector3(40, 0.1f, 40);
+		ground.transform.position = new Vector3(0, -0.5f, 0);
+		gm.m_goundLayer = 1 << 8;
+		gm.m_gunTurnLayer = 1 << 9;
 		// The shot's tail for each kind of jelly.
 		gm.shootjtailings = Enum.GetValues<Jelly.TYPE_ID>().Select(t => new GameManager.ShootJTailing { shootJtype = t, shootJPre = Prefab("tail_" + t) }).ToArray();
 		JellysData jd = Put<JellysData>("JellysData");
@@ -197,6 +245,7 @@ public static class Scenes
 		{
 			Transform p = Prefab(t.ToString(), typeof(Jelly), typeof(SphereCollider), typeof(Rigidbody));
 			p.GetComponent<Jelly>().m_type = t;
+			p.tag = "jelly";
 			return new JellysData.JellysTable { m_jellyType = t, jellyPrefab = p, name = t.ToString() };
 		}).ToArray();
 		jd.m_DyeingTables = Enum.GetValues<Jelly.TYPE_ID>().Where(t => t.ToString().StartsWith("Dyeing_")).Select(t => new JellysData.DyeingTable { dyeingType = t, transDyeing = Prefab("dyeingboom_" + t) }).ToArray();
@@ -205,7 +254,10 @@ public static class Scenes
 		// between them, the code's default), the lose line below the tenth row, the gun under the board.
 		jd.h_interval = 0.7f;
 		jd.loseLine = 1.5f;
-		Place("Gun", typeof(Gun)).transform.position = new Vector3(0, 0, 4);
+		GameObject gun = Place("Gun", typeof(Gun), typeof(SphereCollider));
+		gun.transform.position = new Vector3(0, 0, 4);
+		gun.layer = 9;
+		gun.GetComponent<SphereCollider>().isTrigger = true;
 		Place("Sence", typeof(Sence));
 		Place("Cages", typeof(Cages));
 		// The skill panel starts before the game UI, which may hide it (timed levels) before its Start.

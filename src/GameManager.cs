@@ -2478,9 +2478,9 @@ public class GameManager : MonoBehaviour
 
     public bool isCanUpdateSameJelly()
     {
-        // A shot counts as landed once it is in flight and not flagged struck; UpdateShootJelly
-        // then locks it into the board.
-        if (m_getShootJelly.m_state == Jelly.State.SHOOTMOVE && !m_getShootJelly.isStruck())
+        // A shot counts as landed once its hit is dealt with (stopped, and nothing it struck still
+        // morphing); UpdateShootJelly then locks it into the board.
+        if (m_getShootJelly.m_state == Jelly.State.STOP && !m_getShootJelly.isStruck())
         {
             return true;
         }

@@ -2435,7 +2435,6 @@ public class Jelly : MonoBehaviour
 		Line2,
 		Triangle,
 		Pentagon,
-		NULL,
 		
 		
 	}

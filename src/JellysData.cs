@@ -3819,7 +3819,7 @@ public class JellysData : MonoBehaviour {
 			//雪花果冻被消除时候的特殊处理
 			tempj.toJellyShapeBoom();
 			// Pieces turned into a shape stay in shapeJellyList until their animation ends.
-			if(tempj.m_shapeType == Jelly.shapeType.NULL){
+			if(tempj.m_shapeType == Jelly.shapeType.Normal){
 				Destroy(tempj.gameObject);
 			}else{
 				shapeJellyList.Add(tempj);
@@ -4832,7 +4832,7 @@ public class JellysData : MonoBehaviour {
 			
 			
 			temp_j.toJellyShapeBoom();
-			if(temp_j.m_shapeType == Jelly.shapeType.NULL){
+			if(temp_j.m_shapeType == Jelly.shapeType.Normal){
 				Destroy(temp_j.gameObject);
 			}else{
 				shapeJellyList.Add(temp_j);

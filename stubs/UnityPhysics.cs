@@ -66,7 +66,7 @@ namespace UnityEngine
 	{
 		public Vector3 center, size = Vector3.one;
 		internal override Vector3 LocalCenter => center;
-		Vector3 Half { get { Vector3 s = Vector3.Scale(transform.lossyScale, size) / 2; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
+		internal Vector3 Half { get { Vector3 s = Vector3.Scale(transform.lossyScale, size) / 2; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
 		internal override float Radius => Half.magnitude;
 		internal override float Extent(Vector3 dir)
 		{
@@ -76,11 +76,6 @@ namespace UnityEngine
 			if (Math.Abs(d.y) > 1e-6) t = Math.Min(t, h.y / Math.Abs(d.y));
 			if (Math.Abs(d.z) > 1e-6) t = Math.Min(t, h.z / Math.Abs(d.z));
 			return t == float.MaxValue ? 0 : t;
-		}
-		internal bool Contains(Vector3 p)
-		{
-			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - Center), h = Half;
-			return Math.Abs(l.x) <= h.x && Math.Abs(l.y) <= h.y && Math.Abs(l.z) <= h.z;
 		}
 	}
 
@@ -145,22 +140,38 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Ray ray, float distance) => RaycastAll(ray.origin, ray.direction, distance, DefaultRaycastLayers);
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int mask) => RaycastAll(ray.origin, ray.direction, distance, mask);
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 dir, float distance) => RaycastAll(origin, dir, distance, DefaultRaycastLayers);
-		// Tests the ray against each collider's sphere (boxes: the ray's closest point must lie inside the box), nearest first.
+		// Tests the ray against each sphere and box (the box's slabs in its own axes), nearest first; as in
+		// Unity, a collider that holds the ray's origin is not hit.
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 dir, float distance, int mask)
 		{
 			dir = dir.normalized;
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders(mask))
 			{
-				// as in Unity, a collider that holds the ray's origin is not hit
-				if (c is BoxCollider box ? box.Contains(origin) : (origin - c.Center).magnitude < c.Radius) continue;
-				Vector3 oc = c.Center - origin;
-				float along = Vector3.Dot(oc, dir);
-				Vector3 closest = origin + dir * along;
-				float off = (c.Center - closest).magnitude, r = c.Radius;
-				if (along < -r || off > r) continue;
-				if (c is BoxCollider b && !b.Contains(closest)) continue;
-				float d = Math.Max(0, along - (c is BoxCollider ? c.Extent(-dir) : (float)Math.Sqrt(Math.Max(0, r * r - off * off))));
+				float d;
+				if (c is BoxCollider box)
+				{
+					Quaternion inv = Quaternion.Inverse(c.transform.rotation);
+					Vector3 o = inv * (origin - c.Center), v = inv * dir, h = box.Half;
+					float near = float.MinValue, far = float.MaxValue;
+					for (int k = 0; k < 3; k++)
+					{
+						if (Math.Abs(v[k]) < 1e-6f) { if (Math.Abs(o[k]) > h[k]) near = float.MaxValue; continue; }
+						float t1 = (-h[k] - o[k]) / v[k], t2 = (h[k] - o[k]) / v[k];
+						near = Math.Max(near, Math.Min(t1, t2));
+						far = Math.Min(far, Math.Max(t1, t2));
+					}
+					if (near > far || near < 0) continue;
+					d = near;
+				}
+				else
+				{
+					Vector3 oc = c.Center - origin;
+					float along = Vector3.Dot(oc, dir), off = oc.sqrMagnitude - along * along, r = c.Radius;
+					if (off > r * r) continue;
+					d = along - (float)Math.Sqrt(r * r - off);
+					if (d < 0) continue;
+				}
 				if (d > distance) continue;
 				Vector3 p = origin + dir * d;
 				hits.Add(new RaycastHit { collider = c, point = p, distance = d, normal = (p - c.Center).normalized });
@@ -240,6 +251,7 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
 			return new Vector3(local.x * Unit + Screen.width / 2f, local.y * Unit + Screen.height / 2f, local.z);
 		}
-		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), transform.forward);
+		// As in Unity, the ray starts on the near clip plane.
+		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.forward);
 	}
 }

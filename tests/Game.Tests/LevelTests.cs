@@ -111,7 +111,7 @@ public class LevelTests : Engine
 		Input.TouchAt(640, 360);
 		PlayerLoop.Run(1);
 		GameObject.Find(UI + "newTeaching/teach76/finger").SendMessage("OnClick");
-		PlayerLoop.Run(0.5f);
+		PlayerLoop.Run(1);
 		Assert.True(GameManager.instance.isGameWin);
 		Assert.Empty(Board());
 		Assert.False(WinInterface.instance.isShow());
