@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -156,6 +157,8 @@ public class MapTests : Engine
 		Assert.StartsWith("gamescene", Application.loadedLevelName);
 		Assert.Equal(50, PlayerPrefs.GetInt("gold"));
 		Assert.Equal(0, PlayerPrefs.GetInt("itemnum_step"));
+		// the gold spent moves the achievement that counts it
+		Assert.Equal(100, Achievement2.achiInfos.Single(g => g.type == (int)Achievement2Type.cost).curNum);
 		// the level has the aiming line and no wild jellies
 		Assert.True(MagicTrackball.isShow);
 		Assert.Equal(0, JellysData.instance.FreeWildJellyNum);
@@ -178,6 +181,7 @@ public class MapTests : Engine
 		PlayerLoop.Run(0.1f);
 		Assert.Equal("2", up.Find("itemlvnum0").GetComponent<UILabel>().text);
 		Assert.Equal(150, GameManager.gold);
+		Assert.Equal(1, Achievement2.achiInfos.Single(g => g.type == 29).curNum);
 		// all the way up costs 8 levels at 80%: 640
 		Click(up.Find("itemupallb0"));
 		PlayerLoop.Run(0.1f);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -98,6 +99,35 @@ public class RankDataTests : Engine
 		Assert.Equal(RankData.ItemPromptType.w_aim, RankData.getItemPrompt_RankSelect().type);
 		RankData.ItemPrompt inPlay = RankData.getItemPrompt_Gaming();
 		Assert.Equal((RankData.ItemPromptType.n_fire, 3, 5), (inPlay.type, inPlay.line, inPlay.lastSteps));
+	}
+
+	[Fact]
+	public void EveryLevelOfTheMapIsItsButtonsKindAndHasWhatWinsIt()
+	{
+		Read(0);
+		for (int rank = 0; rank < GameManager.isRanked.Length; rank++)
+		{
+			RankData.rank = rank;
+			RankData.instance.ReadXML();
+			RankData.RankDataTable t = RankData.instance.m_关卡数[rank];
+			// the boss and fast levels where the map's buttons show them (Rankbutton.setRb)
+			RankData.GameMode mode = GameManager.bossrankid.Contains(rank) ? RankData.GameMode.BossMode
+				: GameManager.fastModeid.Contains(rank) ? RankData.GameMode.TimeMode : RankData.GameMode.StepMode;
+			Assert.Equal((rank, mode), (rank, RankData.instance.gamemode));
+			// the level's landscape, its first rows shown, and what the gun fires
+			Assert.NotEmpty(t.m_场景元素);
+			Assert.InRange(t.showline, 1, t.m_果冻行数.Length);
+			Assert.NotEmpty(t.m_射击球);
+			Assert.DoesNotContain(Jelly.TYPE_ID.NULL, t.m_射击球);
+			// a peach to drop within the steps, clearances to count against the clock, or a boss to beat in time
+			if (mode == RankData.GameMode.StepMode)
+				Assert.True(t.step_步数 > 0 && t.m_果冻行数.Any(r => r.m_行果冻数.Contains(Jelly.TYPE_ID.Clearance_桃子)), "rank" + (rank + 1));
+			else if (mode == RankData.GameMode.TimeMode)
+				Assert.True(t.bosstime > 0 && t.gold[1] > 0, "rank" + (rank + 1));
+			else
+				Assert.True(t.bosstime > 0 && t.bossTypes[0].bossHp > 0 && t.boss_jellys.Length > 0, "rank" + (rank + 1));
+		}
+		Assert.Equal(0, Debug.exceptionCount);
 	}
 
 	[Fact]
