@@ -242,7 +242,8 @@ public static class Scenes
 		UIManager ui = Put<UIManager>("Canvas");
 		ui.tag = "UIManager";
 		ui.UI_Panel_list.Add(ui.Default_Show_UI = Place("Canvas/GamePanel", typeof(ControlPanel)));
-		ui.UI_Panel_list.Add(Place("Canvas/GameOverPanel", typeof(GameOverPanel)));
+		GameOverPanel over = Put<GameOverPanel>("Canvas/GameOverPanel");
+		ui.UI_Panel_list.Add(over.gameObject);
 		Place("CameraRoot", typeof(MainCameraMove)).tag = "CameraRoot";
 		// The ground under the stages (tall boxes standing on it), the player above the first one.
 		Transform ground = Place("Ground", typeof(Ground), typeof(BoxCollider)).transform;
@@ -252,13 +253,17 @@ public static class Scenes
 		player.tag = "Player";
 		player.transform.position = new Vector3(0, 4, 0);
 		player.GetComponent<player>().player_model = Place("Player/model", typeof(playerModel));
-		// A stage: its model picked from a list, and a place for a prop.
-		Transform stagePrefab = Prefab("stage", typeof(stage), typeof(BoxCollider));
-		stagePrefab.tag = "Stage";
-		foreach (Transform t in new[] { stagePrefab, Place("StageManager/stage0", typeof(stage), typeof(BoxCollider)).transform, Place("StageManager/stage1", typeof(stage), typeof(BoxCollider)).transform })
+		// A stage: its model picked from a list, and a place for a prop. Its body brings it straight down
+		// onto the ground (new ones are made above it); its blend animation (the squash let go) ends by
+		// calling stageBlendFinish, which sends the player off.
+		Type[] stageParts = { typeof(stage), typeof(BoxCollider), typeof(Rigidbody), typeof(Animator) };
+		Transform stagePrefab = Prefab("stage", stageParts);
+		foreach (Transform t in new[] { stagePrefab, Place("StageManager/stage0", stageParts).transform, Place("StageManager/stage1", stageParts).transform })
 		{
 			t.tag = "Stage";
 			t.localScale = new Vector3(3, 5, 3);
+			t.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
+			t.GetComponent<Animator>().endMessages["stageBlend"] = "stageBlendFinish";
 			Transform model = t.Find("Model");
 			if (model.GetComponents<stageModel>().Length == 0) model.gameObject.AddComponent<stageModel>().stage_model_list.Add(Prefab("stagemodel").gameObject);
 			if (t.Find("prop").GetComponents<prop>().Length == 0) t.Find("prop").gameObject.AddComponent<prop>();
@@ -271,8 +276,9 @@ public static class Scenes
 		sm.end_stage.transform.position = new Vector3(4, 0, 0);
 		// The props by name (prop keeps its prefab's name): the coin first, then the three items.
 		sm.prop_prefab_list.AddRange(new[] { "jinbi", "putao", "tieqiu", "zhadan" }.Select(n => Prefab(n).gameObject));
-		// Tuning that the scene would set (not known; plain values): next stage 3 to 6 away, stage size 3 down to 1.5.
-		sm.nextJump_min_x = sm.nextJump_min_z = 3;
+		// Tuning that the scene would set (not known; plain values): next stage 4 to 6 away, stage size 3 down
+		// to 1.5 (a gap always between them).
+		sm.nextJump_min_x = sm.nextJump_min_z = 4;
 		sm.nextJump_max_x = sm.nextJump_max_z = 6;
 		sm.stage_size_max = 3;
 		sm.stage_size_min = 1.5f;
@@ -281,5 +287,9 @@ public static class Scenes
 		cp.jumpPressure_min = 1;
 		cp.jumpPressure_max = 10;
 		cp.jumpPressureDt = 5;
+		// The panels' buttons, wired to the scripts as the scene wires them.
+		Put<UnityEngine.UI.Button>("Canvas/GameOverPanel/playAgain").onClick.AddListener(over.playeAgainClick);
+		Put<UnityEngine.UI.Button>("Canvas/GameOverPanel/back").onClick.AddListener(over.MeumBackClick);
+		Put<UnityEngine.UI.Button>("Canvas/GamePanel/back").onClick.AddListener(cp.MeumBackClick);
 	}
 }

@@ -78,7 +78,7 @@ public class GameCache {
     /// gives 8. The int sum wraps on overflow. Adding to a missing key only logs and stores
     /// nothing.
     /// </summary>
-    public void ChangeIntDate(string key_str, int value_int,bool isAdd = false)
+    public void ChangeIntDate(string key_str, int value_int,bool isAdd = true)
     {
         if (m_cache_int.ContainsKey(key_str)) {
             int tempInt = 0;

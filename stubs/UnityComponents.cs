@@ -1,5 +1,6 @@
 // Stand-in for Unity's rendering, audio, animation and particle types (UnityEngine is not in this project):
-// they keep what the code sets and draw or sound nothing; an animation reports itself finished.
+// they keep what the code sets and draw or sound nothing; an animation reports itself finished (and sends
+// the message that the scene table names for a state's end).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,10 +89,12 @@ namespace UnityEngine
 		public bool IsName(string name) => Animator.StringToHash(name) == nameHash || Animator.StringToHash("Base Layer." + name) == nameHash;
 	}
 	// A state machine stand-in: the state is the last bool set on or trigger set, named as its parameter,
-	// and it reports itself finished (normalizedTime 1), so flows that wait for one go on.
+	// and it reports itself finished (normalizedTime 1), so flows that wait for one go on. A state whose
+	// clip's event calls a script at its end sends that message as it finishes (the scene table names it).
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		internal Dictionary<string, string> endMessages = new Dictionary<string, string>();
 		public float speed = 1;
 		public string state = "";
 		public static int StringToHash(string name)
@@ -100,8 +103,13 @@ namespace UnityEngine
 			foreach (char c in name) h = h * 31 + c;
 			return h;
 		}
-		public void SetBool(string n, bool v) { bools[n] = v; if (v) state = n; }
-		public void SetTrigger(string n) => state = n;
+		public void SetBool(string n, bool v) { bools[n] = v; if (v) Play(n); }
+		public void SetTrigger(string n) => Play(n);
+		void Play(string n)
+		{
+			state = n;
+			if (endMessages.TryGetValue(n, out string m) && enabled && gameObject.activeInHierarchy) SendMessage(m);
+		}
 		public void SetFloat(string n, float v) { }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
 			new AnimatorStateInfo { nameHash = StringToHash("Base Layer." + state), normalizedTime = 1 };

@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics and cameras (UnityEngine is not in this project), plainly: sphere and box
-// colliders in world space, raycasts, rigidbodies moved by their velocity, collision and trigger messages.
+// colliders in world space, raycasts, rigidbodies moved by their velocity (a falling one rests on what it
+// comes down onto), collision and trigger messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,6 +78,13 @@ namespace UnityEngine
 			if (Math.Abs(d.z) > 1e-6) t = Math.Min(t, h.z / Math.Abs(d.z));
 			return t == float.MaxValue ? 0 : t;
 		}
+		// Half its width across a world axis.
+		internal float Across(Vector3 axis)
+		{
+			Vector3 h = Half;
+			Quaternion r = transform.rotation;
+			return h.x * Math.Abs(Vector3.Dot(axis, r * Vector3.right)) + h.y * Math.Abs(Vector3.Dot(axis, r * Vector3.up)) + h.z * Math.Abs(Vector3.Dot(axis, r * Vector3.forward));
+		}
 		internal bool Contains(Vector3 p)
 		{
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - Center), h = Half;
@@ -91,6 +99,8 @@ namespace UnityEngine
 		public bool isKinematic, useGravity = true, freezeRotation, detectCollisions = true;
 		public RigidbodyConstraints constraints;
 		bool sleeping;
+		// How far the last fixed step moved it down.
+		internal float fell;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; }
 		public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
@@ -108,6 +118,7 @@ namespace UnityEngine
 		}
 		internal void Step(float dt)
 		{
+			fell = 0;
 			if (isKinematic || sleeping || !gameObject.activeInHierarchy) return;
 			if (useGravity) velocity += Physics.gravity * dt;
 			if (drag > 0) velocity *= Math.Max(0, 1 - drag * dt);
@@ -115,6 +126,17 @@ namespace UnityEngine
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
 			transform.position += velocity * dt;
+			fell = -velocity.y * dt;
+		}
+		// Unity's contact response, plainly: come down onto a collider in this step, it rests on its top (a
+		// hair into it, as Unity's contact offset keeps the two touching) and falls no more.
+		internal void Land(Collider self, Collider other)
+		{
+			float sunk = other.Center.y + other.Extent(Vector3.up) - (self.Center.y - self.Extent(Vector3.down));
+			if (sunk <= 0 || sunk > fell + 0.002f) return;
+			transform.position += Vector3.up * (sunk - 0.001f);
+			fell -= sunk - 0.001f;
+			velocity.y = 0;
 		}
 	}
 
@@ -172,9 +194,13 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int mask) =>
 			Colliders(mask).Where(c => (c.Center - position).magnitude <= radius + c.Extent(position - c.Center)).ToArray();
 
+		// Two boxes overlap where they are apart across none of the world axes; otherwise along the line between the centres.
 		static bool Overlap(Collider a, Collider b)
 		{
 			Vector3 d = b.Center - a.Center;
+			if (a is BoxCollider p && b is BoxCollider q)
+				return Math.Abs(d.x) <= p.Across(Vector3.right) + q.Across(Vector3.right) && Math.Abs(d.y) <= p.Across(Vector3.up) + q.Across(Vector3.up)
+					&& Math.Abs(d.z) <= p.Across(Vector3.forward) + q.Across(Vector3.forward);
 			return d.magnitude <= a.Extent(d) + b.Extent(-d);
 		}
 
@@ -183,12 +209,16 @@ namespace UnityEngine
 			if (c is Collider col) touching.RemoveWhere(p => p.Item1 == col || p.Item2 == col);
 		}
 
-		// One fixed step: bodies move by their velocity, then overlaps raise the enter and exit messages.
+		// One fixed step: bodies move by their velocity, those that came down onto a collider rest on it
+		// (the lower first, so that one may rest on another), then overlaps raise the enter and exit messages.
 		internal static void Step(float dt)
 		{
 			List<Collider> all = Colliders(~0).ToList();
 			if (all.Count == 0 && touching.Count == 0) return;
 			foreach (Rigidbody rb in PlayerLoop.AllObjects().SelectMany(g => g.GetComponents<Rigidbody>()).ToArray()) rb.Step(dt);
+			foreach (Collider a in all.Where(c => !c.isTrigger && c.attachedRigidbody?.fell > 0).OrderBy(c => c.Center.y).ToArray())
+				foreach (Collider b in all)
+					if (!b.isTrigger && b.attachedRigidbody != a.attachedRigidbody && Overlap(a, b)) a.attachedRigidbody.Land(a, b);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)

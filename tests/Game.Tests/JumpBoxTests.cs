@@ -1,75 +1,86 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
-// The jump mini-game. The stand-in's physics has no contact response: a body passes through the
-// stage it lands on, so while a jump is charged the test holds the player up (kinematic), as the
-// stage would, and a player left standing soon meets the ground below, as one who falls off.
-public class JumpBoxTests : Engine, IDisposable
+// The jump mini-game, played through the host's commands: hold the game panel, let go, land.
+public class JumpBoxTests : Engine
 {
-	GameObject player;
-	ControlPanel panel;
-	stageManager stages;
-	Transform overPanel;
-
-	public JumpBoxTests()
-	{
-		// Fine physics steps, so that a landing player has sunk little into the stage (the landing
-		// check looks down from its centre one frame on, as it would from on top of the stage).
-		Time.fixedDeltaTime = 0.002f;
-	}
-
-	void IDisposable.Dispose()
-	{
-		Time.fixedDeltaTime = 0.02f;
-		Dispose();
-	}
+	const string Panel = "Canvas/GamePanel";
+	const string Over = "Canvas/GameOverPanel";
 
 	static int Cache(string key) => GameCache.Instance.ReadIntDate(key, -1);
+	static string Text(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+	static stageManager Stages => UnityEngine.Object.FindObjectOfType<stageManager>();
+	static Transform Player => GameObject.FindGameObjectWithTag("Player").transform;
 
-	// Loads the jump box and runs (by default until the player has come down on the first stage).
-	void Start(float run = 0.15f)
+	// How far a point lies from the player, across the ground.
+	static float To(Vector3 p)
 	{
-		if (PlayerLoop.Scenes.Count == 0) Scenes.Register();
-		PlayerLoop.LoadNow("jumpBox");
-		player = GameObject.FindGameObjectWithTag("Player");
-		panel = UnityEngine.Object.FindObjectOfType<ControlPanel>();
-		stages = UnityEngine.Object.FindObjectOfType<stageManager>();
-		overPanel = GameObject.Find("Canvas").transform.Find("GameOverPanel");
-		PlayerLoop.Run(run);
+		Vector3 d = p - Player.position;
+		return new Vector2(d.x, d.z).magnitude;
 	}
 
-	// Presses, holds and lets go (the event system hands the pointer to ControlPanel); the stage's
-	// squash animation ends with its event stageBlendFinish, which sends the player off.
-	void Jump(float hold)
+	// Holds the game panel for a jump of the given length (the pressure grows 5 a second, the player
+	// flies 0.5 s) and lets go.
+	static void Jump(float distance)
 	{
-		player.GetComponent<Rigidbody>().isKinematic = true;
-		panel.OnPointerDown(new PointerEventData());
-		PlayerLoop.Run(hold);
-		panel.OnPointerUp(new PointerEventData());
-		player.GetComponent<Rigidbody>().isKinematic = false;
-		stages.cur_stage.SendMessage("stageBlendFinish");
+		Program.Command("press " + Panel);
+		Program.Command(FormattableString.Invariant($"wait {distance * 0.4f - 0.1f}"));
+		Program.Command("release " + Panel);
+	}
+
+	// A jump onto the next stage, past its middle (or short of it) by 0.8 (no bonus for the centre), and the landing.
+	static void JumpToTheNextStage(float past = 0.8f)
+	{
+		Jump(To(Stages.end_stage.transform.position) + past);
+		Program.Command("wait 1");
+	}
+
+	// A jump into the gap before the next stage: the round ends and its panel shows.
+	static void Miss()
+	{
+		Jump(To((Stages.cur_stage.transform.position + Stages.end_stage.transform.position) / 2));
+		Program.Command("wait 2");
+		Assert.NotNull(GameObject.Find(Over));
 	}
 
 	[Fact]
-	public void AFullChargeJumpLandsOnTheNextStageScoresAndANewStageIsMadeFurtherOn()
+	public void FromTheMapAUserJumpsFromStageToStageMissesPlaysAgainAndGoesBack()
 	{
-		Start();
-		GameObject next = stages.end_stage;
-		// held 3 s the pressure stops at its maximum (10): about 4.9 on, off the stage's centre (4)
-		Jump(3);
-		PlayerLoop.Run(0.6f);
-		Assert.Equal(next, stages.cur_stage);
-		Assert.Equal(1, Cache("tmp_game_score"));
-		Assert.Equal(1, Cache("tmp_jump"));
-		Assert.Equal(0, Cache("tmp_jumpState"));
-		// the new stage: 3 to 6 further along x, made at height 6, carrying the first tutorial item
-		Vector3 p = stages.end_stage.transform.position;
-		Assert.InRange(p.x, 7f, 10f);
-		Assert.Equal(new Vector3(p.x, 6, 0), p);
-		Assert.NotNull(stages.end_stage.transform.Find("prop/putao(Clone)"));
-		Assert.True(GameObject.Find("CameraRoot").transform.position.x > 0);
+		for (int i = 0; i < GameManager.teachingMark.Length; i++) PlayerPrefs.SetString("teachingMark" + i, "True");
+		Load("animationscripts");
+		Program.Command("click UI Root (2D)/Camera/Anchor/rankgamemodeb");
+		Program.Command("wait 2");
+		Program.Command("click UI Root (2D)/Camera/Anchor/Panel2/buttons/xiaoyouxi");
+		Program.Command("wait 0.5");
+		Assert.Equal("jumpBox", Application.loadedLevelName);
+		GameObject first = Stages.end_stage;
+		JumpToTheNextStage();
+		Assert.Equal(first, Stages.cur_stage);
+		Assert.Equal("1", Text(Panel + "/game_score_text"));
+		Assert.Equal("1", Text(Panel + "/game_jump_text"));
+		// a new stage further on came down onto the ground; the player lands on it too (a longest jump is 5)
+		Assert.Equal(0, Stages.end_stage.transform.position.y, 2);
+		JumpToTheNextStage(-0.8f);
+		Assert.Equal("2", Text(Panel + "/game_score_text"));
+		Assert.Equal("2", Text(Panel + "/game_jump_text"));
+
+		Miss();
+		Assert.Null(GameObject.Find(Panel));
+		Assert.Equal("2", Text(Over + "/game_score_text"));
+		Assert.Equal("2", Text(Over + "/jump_text"));
+		// the first round's gift: one of each item for the levels
+		Assert.Equal(1, PlayerPrefs.GetInt("itemnum_magic"));
+
+		Program.Command("click " + Over + "/playAgain");
+		Program.Command("wait 0.5");
+		Assert.Equal("0", Text(Panel + "/game_score_text"));
+		Miss();
+		Assert.Equal("0", Text(Over + "/game_score_text"));
+		Assert.Equal(1, PlayerPrefs.GetInt("itemnum_magic"));
+		Program.Command("click " + Over + "/back");
+		Program.Command("wait 1");
+		Assert.Equal("newSelecthurdles", Application.loadedLevelName);
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
@@ -78,36 +89,34 @@ public class JumpBoxTests : Engine, IDisposable
 	{
 		PlayerPrefs.SetInt("Teach_XiaoYouXi", 4);
 		PlayerPrefs.SetInt("gold", 50);
-		Start();
-		GameObject next = stages.end_stage;
-		next.BroadcastMessage("setPropType", stages.prop_prefab_list[0]);
-		Jump(3);
-		PlayerLoop.Run(0.6f);
+		Load("jumpBox");
+		GameObject next = Stages.end_stage;
+		next.BroadcastMessage("setPropType", Stages.prop_prefab_list[0]);
+		JumpToTheNextStage();
 		Assert.Equal(1, Cache("base_jinbi_jishu"));
 		Assert.False(next.transform.Find("prop").gameObject.activeSelf);
-		// the player goes on down to the ground: the round ends and the coin is paid in
-		PlayerLoop.Run(1.5f);
-		Assert.True(overPanel.gameObject.activeSelf);
+		Assert.Equal(50, PlayerPrefs.GetInt("gold"));
+		Miss();
 		Assert.Equal(51, PlayerPrefs.GetInt("gold"));
-		Assert.Equal("1", overPanel.GetComponent<GameOverPanel>().jinbiCount_text.text);
+		Assert.Equal("1", Text(Over + "/jinbiCount_text"));
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
 	[Fact]
 	public void LandingWithTheCentreOverTheGapEndsTheRound()
 	{
-		Start();
-		// pressure 4.8 carries the player about 2.3 on: its box touches the next stage (from 2.5),
-		// its centre is over the gap
-		Jump(0.95f);
-		PlayerLoop.Run(0.6f);
+		Load("jumpBox");
+		// 2.3 on: the player's box comes down on the next stage's edge (from 2.5), its centre over the gap
+		Jump(2.3f);
+		Program.Command("wait 0.6");
+		Assert.InRange(Player.position.y, 2.9f, 3.1f);
 		Assert.Equal(2, Cache("tmp_jumpState"));
 		Assert.Equal(2, Cache("tmp_life_count"));
 		Assert.Equal(0, Cache("tmp_jump"));
-		Assert.False(overPanel.gameObject.activeSelf);
-		PlayerLoop.Run(1);
-		Assert.True(overPanel.gameObject.activeSelf);
-		Assert.False(panel.gameObject.activeSelf);
+		Assert.Null(GameObject.Find(Over));
+		Program.Command("wait 1");
+		Assert.NotNull(GameObject.Find(Over));
+		Assert.Null(GameObject.Find(Panel));
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
@@ -116,15 +125,13 @@ public class JumpBoxTests : Engine, IDisposable
 	{
 		// the three tutorial items were met; the round's end has not yet been taught
 		PlayerPrefs.SetInt("Teach_XiaoYouXi", 3);
-		Start();
-		stages.end_stage.BroadcastMessage("setPropType", stages.prop_prefab_list[2]);
-		Jump(3);
-		PlayerLoop.Run(0.6f);
+		Load("jumpBox");
+		Stages.end_stage.BroadcastMessage("setPropType", Stages.prop_prefab_list[2]);
+		JumpToTheNextStage();
 		Assert.Equal(1, Cache("base_tieqiu_jishu"));
-		// on down to the ground: the round's end teaches (103) and gives a grape, an iron ball and a
-		// bomb more; iron balls go to lb, grapes to magic, bombs to flame
-		PlayerLoop.Run(1.5f);
-		Assert.True(overPanel.gameObject.activeSelf);
+		// the round's end teaches (103) and gives a grape, an iron ball and a bomb more; iron balls go
+		// to lb, grapes to magic, bombs to flame
+		Miss();
 		Assert.Equal(4, PlayerPrefs.GetInt("Teach_XiaoYouXi"));
 		Assert.Equal(2, PlayerPrefs.GetInt("itemnum_lb"));
 		Assert.Equal(1, PlayerPrefs.GetInt("itemnum_magic"));
@@ -133,74 +140,47 @@ public class JumpBoxTests : Engine, IDisposable
 	}
 
 	[Fact]
-	public void AfterTheRoundPlayAgainRestartsTheJumpBoxAndTheOtherButtonGoesBackToTheMap()
-	{
-		Start();
-		PlayerLoop.Run(1.5f);
-		Assert.True(overPanel.gameObject.activeSelf);
-		overPanel.GetComponent<GameOverPanel>().playeAgainClick();
-		PlayerLoop.Run(0.15f);
-		Assert.Equal("jumpBox", Application.loadedLevelName);
-		overPanel = GameObject.Find("Canvas").transform.Find("GameOverPanel");
-		Assert.False(overPanel.gameObject.activeSelf);
-		Assert.Equal(0, Cache("tmp_jumpState"));
-		Assert.Equal(0, Cache("tmp_game_score"));
-
-		// the second round's end gives no more tutorial items
-		PlayerLoop.Run(1.5f);
-		Assert.True(overPanel.gameObject.activeSelf);
-		Assert.Equal(1, PlayerPrefs.GetInt("itemnum_magic"));
-		overPanel.GetComponent<GameOverPanel>().MeumBackClick();
-		PlayerLoop.Run(1);
-		Assert.Equal("newSelecthurdles", Application.loadedLevelName);
-		Assert.Equal(0, Debug.exceptionCount);
-	}
-
-	[Fact]
 	public void PressesChargeOnlyWhileStandingAndATapHopsBackOntoTheSameStage()
 	{
-		Start(0);
-		// still falling onto the first stage: a press is not taken
-		panel.OnPointerDown(new PointerEventData());
-		Assert.Equal(2, Cache("tmp_jumpState"));
-		PlayerLoop.Run(0.15f);
+		if (PlayerLoop.Scenes.Count == 0) Scenes.Register();
+		PlayerLoop.LoadNow("jumpBox");
+		// pressed while the player still comes down onto the first stage: not taken
+		Program.Command("press " + Panel);
 		Assert.Equal(0, Cache("tmp_jumpState"));
 		// a release with no press does nothing
-		panel.OnPointerUp(new PointerEventData());
+		Program.Command("release " + Panel);
 		Assert.Equal(0, Cache("tmp_jumpState"));
 
-		GameObject first = stages.cur_stage, last = stages.end_stage;
+		GameObject first = Stages.cur_stage, last = Stages.end_stage;
 		Jump(0);
 		Assert.Equal(2, Cache("tmp_jumpState"));
 		// in the air a press is not taken
-		panel.OnPointerDown(new PointerEventData());
+		Program.Command("press " + Panel);
 		Assert.Equal(2, Cache("tmp_jumpState"));
 		// the least pressure (1) lands back on the same stage: ready again, no score, no new stage
-		PlayerLoop.Run(0.6f);
+		Program.Command("wait 0.6");
 		Assert.Equal(0, Cache("tmp_jumpState"));
 		Assert.Equal(0, Cache("tmp_jump"));
-		Assert.Equal(first, stages.cur_stage);
-		Assert.InRange(player.transform.position.x, 0.3f, 1);
-		Assert.Equal(last, stages.end_stage);
+		Assert.Equal(first, Stages.cur_stage);
+		Assert.InRange(Player.position.x, 0.3f, 1);
+		Assert.Equal(last, Stages.end_stage);
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
 	[Fact]
 	public void DuringTheTutorialAnItemTeachesInsteadOfCountingAndPressesWaitForTheTutorial()
 	{
-		Start();
-		GameObject next = stages.end_stage;
-		next.BroadcastMessage("setPropType", stages.prop_prefab_list[1]);
-		Jump(3);
-		PlayerLoop.Run(0.6f);
+		Load("jumpBox");
+		GameObject next = Stages.end_stage;
+		next.BroadcastMessage("setPropType", Stages.prop_prefab_list[1]);
+		JumpToTheNextStage();
 		Assert.Equal(1, Cache("tmp_jump"));
 		Assert.Equal(0, Cache("base_putao_jishu"));
 		Assert.False(next.transform.Find("prop").gameObject.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("Teach_XiaoYouXi"));
 		Assert.True(newTeaching.instance.transform.Find("teach100").gameObject.activeSelf);
 		// standing, but the tutorial shows: a press is not taken
-		Assert.Equal(0, Cache("tmp_jumpState"));
-		panel.OnPointerDown(new PointerEventData());
+		Program.Command("press " + Panel);
 		Assert.Equal(0, Cache("tmp_jumpState"));
 		Assert.Equal(0, Debug.exceptionCount);
 	}
