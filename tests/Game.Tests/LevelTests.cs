@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -39,11 +40,17 @@ public class LevelTests : Engine
 
 	static Jelly[] Board() => JellysData.instance.m_jellyList.Cast<Jelly>().Where(j => j != null && j.m_type != Jelly.TYPE_ID.Obstacle).ToArray();
 
-	// Aims and fires as the game's own input code does (GameManager's aim, then the gun's shot).
+	// A touch (through the host) where the main camera sees the point.
+	static void Touch(Vector3 at)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(at);
+		Program.Command(FormattableString.Invariant($"touch {p.x} {p.y}"));
+	}
+
+	// Aims and fires by a touch, and lets the shot fly.
 	static void Shoot(Vector3 at)
 	{
-		GameManager.instance.getGunShootDirection(at);
-		Gun.instance.toSetGunShoot();
+		Touch(at);
 		PlayerLoop.Run(2);
 	}
 
@@ -99,6 +106,38 @@ public class LevelTests : Engine
 		Assert.Equal(1, PlayerPrefs.GetInt("loseGameNum1"));
 		Assert.False(PlayerPrefs.HasKey("isRanked1"));
 		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
+	public void ATouchOnTheGunSwapsTheBubblesAndAShotIntoTwoOfItsColourPopsThemAndScores()
+	{
+		Enter(1);
+		PlayerLoop.Run(4);
+		GameManager gm = GameManager.instance;
+		Jelly first = gm.m_getShootJelly, next = gm.m_nextsj;
+		Touch(Gun.instance.transform.position);
+		Assert.Same(next, gm.m_getShootJelly);
+		Assert.Same(first, gm.m_nextsj);
+		Assert.Equal(25, JellysData.instance.gameSteps);
+
+		// the front row's jelly of the bubble's colour beside another of it (else the other bubble's;
+		// else a shot that joins the front row, and another try)
+		for (int i = 0; i < 10; i++)
+		{
+			float front = Board().Max(j => j.transform.position.z);
+			Func<Jelly> target = () => Board().FirstOrDefault(j => j.transform.position.z > front - 0.1f && j.m_type == gm.m_getShootJelly.m_type
+				&& Board().Any(n => n != j && n.m_type == j.m_type && Vector3.Distance(n.transform.position, j.transform.position) < 0.8f));
+			if (target() == null) Touch(Gun.instance.transform.position);
+			Jelly pair = target();
+			if (pair == null) { Shoot(new Vector3(0, 0, front)); continue; }
+			int score = gm.score;
+			Shoot(pair.transform.position);
+			Assert.False(pair);
+			Assert.True(gm.score > score);
+			Assert.Equal(0, Debug.exceptionCount);
+			return;
+		}
+		Assert.Fail("no bubble met two of its colour");
 	}
 
 	[Fact]

@@ -22,6 +22,13 @@ public class MapTests : Engine
 	static string Label(string path) => GameObject.Find(UI + path).GetComponent<UILabel>().text;
 	static void Click(Transform button) => button.gameObject.SendMessage("OnClick");
 
+	// A touch (through the host) where the camera sees the object.
+	static void Touch(Camera camera, Transform t)
+	{
+		Vector3 p = camera.WorldToScreenPoint(t.position);
+		Program.Command(FormattableString.Invariant($"touch {p.x} {p.y}"));
+	}
+
 	// The current level's ready panel, opened as the panels that close over it reopen it, once it has slid in.
 	static Transform ShowGameReady()
 	{
@@ -43,6 +50,21 @@ public class MapTests : Engine
 		Assert.Equal(4, PlayerPrefs.GetInt("strength"));
 		// the point spent comes back half an hour from now
 		Assert.InRange(double.Parse(PlayerPrefs.GetString("tilimills")) - Now(), 29 * 60000, 30 * 60000);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
+	public void ATouchOnTheNewestLevelOpensItsReadyScreenAndOneOnALockedLevelNothing()
+	{
+		for (int i = 0; i < 2; i++) PlayerPrefs.SetString("isRanked" + i, "True");
+		StartToTheMap();
+		Touch(Camera.main, GameObject.Find("rankscene0(Clone)/RankButton3").transform);
+		PlayerLoop.Run(1.5f);
+		Assert.False(GameReady.instance.isShow());
+		Touch(Camera.main, GameObject.Find("rankscene0(Clone)/RankButton2").transform);
+		PlayerLoop.Run(1.5f);
+		Assert.True(GameReady.instance.isShow());
+		Assert.Equal("3", Label("gameready/RankID/rank"));
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
@@ -147,9 +169,13 @@ public class MapTests : Engine
 		PlayerPrefs.SetInt("itemnum_step", 1);
 		StartToTheMap();
 		Transform ready = ShowGameReady();
-		GameReady.instance.toSetGameReadyItem(0);   // the aiming line, 100 gold
-		GameReady.instance.toSetGameReadyItem(2);   // the wild jellies: 200 gold in all is too much, a pack is offered
-		GameReady.instance.toSetGameReadyItem(1);   // the extra steps, owned: free
+		GameReadyItem[] items = ready.GetComponentsInChildren<GameReadyItem>();
+		Camera ui = GameObject.Find("UI Root (2D)/Camera").GetComponent<Camera>();
+		Touch(ui, items[0].transform);   // the aiming line, 100 gold
+		Touch(ui, items[2].transform);   // the wild jellies: 200 gold in all is too much, a pack is offered
+		Touch(ui, items[1].transform);   // the extra steps, owned: free
+		Assert.True(items[0].isSelect() && items[1].isSelect());
+		Assert.False(items[2].isSelect());
 		Assert.Equal("jingxilibao", TuisongLibao.libao);
 
 		Click(ready.Find("yesb"));
@@ -235,6 +261,16 @@ public class MapTests : Engine
 		Assert.Equal("闪电豆", book.Find("title").GetComponent<UILabel>().text);
 		Assert.True(GameObject.Find(UI + "bookuiPreview").transform.Find("page3_2").gameObject.activeSelf);
 		Assert.True(book.Find("close").gameObject.activeSelf);
+
+		// a touch on the first kind's tab selects it, one on the close closes the book
+		BookLabel_b[] tabs = book.GetComponentsInChildren<BookLabel_b>();
+		Touch(Camera.main, tabs.First(b => b.type == 0).transform);
+		PlayerLoop.Run(1);
+		Assert.True(tabs.First(b => b.type == 0).isSelected());
+		Assert.False(tabs.First(b => b.type == 3).isSelected());
+		Touch(Camera.main, book.Find("close"));
+		PlayerLoop.Run(3);
+		Assert.False(TeachingBook.instance.isShow());
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
