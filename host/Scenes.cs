@@ -148,6 +148,8 @@ public static class Scenes
 			return rs;
 		}).ToArray();
 		rsm.line = new[] { Prefab("line_ranked"), Prefab("line_open") };
+		// The achievement panel that the map's achb opens.
+		rsm.trans_ach = Prefab("achievement", typeof(Achievement2));
 		Place(UI + "Panel2", typeof(Stv_buttonSelect));
 		Place(UI + "Panel2/buttons/itemshopb", typeof(ShopbAni));
 		Place(UI + "Panel2/buttons/bookb", typeof(BookbAni));

@@ -25,7 +25,7 @@ public class ExitBox : MonoBehaviour {
 
 		// On Android, exit goes through the pay call with "exit"; other platforms log the quit and
 		// call Application.Quit.
-		if(GameManager.PLATFORM_ANDROID){
+		if(RuntimePlatform.Android == Application.platform){
 		ScriptForEgame.Instance.pay("exit","","");
 		}else{
 			ScriptForPushSDK.Instance.wakeup();

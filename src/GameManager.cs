@@ -960,6 +960,10 @@ public class GameManager : MonoBehaviour
         {
             isGodRegistration = bool.Parse(PlayerPrefs.GetString("isGodRegistration"));
         }
+        if (PlayerPrefs.HasKey("isFirstFastMode"))
+        {
+            isFirstFastMode = bool.Parse(PlayerPrefs.GetString("isFirstFastMode"));
+        }
         
 
         push_libaoRate = PlayerPrefs.GetInt("push_libaoRate");

@@ -93,6 +93,7 @@ public class GameShop : MonoBehaviour {
 			return;
 		}
 		setPanelButtonUse(false);
+		ItemShop.instance.toShow();
 	}
 	void click_goldbuyb(GameObject g){
 		if(!isCanClick()){

@@ -153,8 +153,8 @@ public class Huodong : MonoBehaviour
 		}
 	
 		/// <summary>
-		/// Marks the task claimed only after the leave animation is started; the reward itself is
-		/// granted in Update when the animation finishes, which checks state 1 before this sets 2.
+		/// Marks the task claimed once the leave animation is started; the reward itself is
+		/// granted in Update when the animation finishes.
 		/// </summary>
 		void click_receiveb(GameObject g){
 				ufe.toLeave();
@@ -233,11 +233,8 @@ public class Huodong : MonoBehaviour
 										    RankSceneManager.instance.toShowLastGameReady();
 												ufe.leaveMark = 0;
 										}
-										// State 1 means complete but not yet claimed;
-										// click_receiveb has already saved 2 by now, so this
-										// branch relies on the in-memory value being read in the
-										// same frame order.
-										if(huodongSt == 1){
+										// Claimed by receiveb, shown only while the task was complete (1).
+										if(huodongSt == 2 && receiveb.activeSelf){
 												switch(huoDongID){
 														case 0:
 																addGoldReward(350);

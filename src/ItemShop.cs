@@ -140,6 +140,7 @@ public class ItemShop : MonoBehaviour
 	}
 	
 	public void toShow(){
+				us_itemshop = new UniversalScale(transform,1.2f,0,1,1,5);
 	}
 
 	public bool isShow(){

@@ -461,6 +461,7 @@ public class RankSceneManager : MonoBehaviour
         UIEventListener.Get(itemshopb).onClick = click_itemshopb;
         huodongb = GameObject.Find("UI Root (2D)/Camera/Anchor/Panel2/buttons/huodong");
         UIEventListener.Get(huodongb).onClick = click_huodongb;
+        UIEventListener.Get(GameObject.Find("UI Root (2D)/Camera/Anchor/Panel2/buttons/achb")).onClick = clickachb;
 
         welfareb = GameObject.Find("UI Root (2D)/Camera/Anchor/Panel2/welfareb");
         UIEventListener.Get(welfareb).onClick = click_welfareb;

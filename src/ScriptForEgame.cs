@@ -159,8 +159,13 @@ public class ScriptForEgame {
 		MyNGUI.Instance.gmts = gmts;
 		
 		
-		// The payment goes to the phone's pay SDK, whose result comes back through Callback.
-		Android_Interface.instance.call_pay(gmts);
+		// The payment goes to the phone's pay SDK, whose result comes back through Callback; off
+		// Android it answers as the SDK does when the payment fails.
+		if (RuntimePlatform.Android == Application.platform) {
+			Android_Interface.instance.call_pay(gmts);
+		} else {
+			Callback.callbackstatic("0");
+		}
 	}
 	
 	/// <summary>
@@ -183,7 +188,7 @@ public class ScriptForEgame {
 		if(RuntimePlatform.Android == Application.platform){
 			Android_Interface.instance.call_exit();
 		}else{
-			Application.Quit();
+			ExitBox.instance.toShow();
 		}
 	}
 	

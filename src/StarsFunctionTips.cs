@@ -34,9 +34,9 @@ public class StarsFunctionTips : MonoBehaviour {
 
     public void click_yesb(GameObject g) {
         if (!isCanClick()) return;
-        if (ufe != null) {
-            // Coins are granted on confirm only at tier 1 (1000) and tier 3 (2000). Each confirm
-            // click that passes the checks grants them again until the panel has left.
+        // As in StarsFunction.click_yesb, only once the enter animation has finished and not while leaving.
+        if (ufe != null && ufe.isEnterOver()) {
+            // Coins are granted on confirm only at tier 1 (1000) and tier 3 (2000).
             switch (GameManager.rankStarLv) {
                 case 1:
                     GameManager.addGold(1000);
@@ -47,8 +47,6 @@ public class StarsFunctionTips : MonoBehaviour {
                     RankSceneManager.instance.addNotice(new string[] { "金币" }, new string[] { "+2000" }, Vector3.zero);
                     break;
             }
-            // The leave starts without waiting for the enter animation to finish, unlike
-            // StarsFunction.click_yesb.
             ufe.toLeave();
         }
     }

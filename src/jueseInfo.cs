@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 角色信息面板: 打开时展示当前使用的角色("use_juese" 1~5), 右箭头换下一个, 关闭按钮隐藏.
+/// 角色信息面板: 打开时展示当前使用的角色("use_juese" 1~5), 右箭头换下一个, 使用按钮选用已有的角色, 关闭按钮隐藏.
 /// </summary>
 public class jueseInfo : MonoBehaviour {
 
@@ -18,6 +18,7 @@ public class jueseInfo : MonoBehaviour {
 			juese[i] = transform.Find("juese" + (i + 1)).gameObject;
 		}
 		UIEventListener.Get(transform.Find("right_arrow").gameObject).onClick = click_right_arrow;
+		UIEventListener.Get(transform.Find("useb").gameObject).onClick = click_useb;
 		UIEventListener.Get(transform.Find("closeb").gameObject).onClick = click_closeb;
 		gameObject.SetActive(false);
 	}
@@ -38,6 +39,15 @@ public class jueseInfo : MonoBehaviour {
 	{
 		show_id = show_id % juese.Length + 1;
 		updateShow();
+	}
+
+	//角色1总是有的, 其他的要有"has_juese"+id (签到和跳一跳给的)
+	public void click_useb(GameObject g)
+	{
+		if (show_id == 1 || PlayerPrefs.GetInt("has_juese" + show_id) == 1)
+		{
+			PlayerPrefs.SetInt("use_juese", show_id);
+		}
 	}
 
 	public void click_closeb(GameObject g)

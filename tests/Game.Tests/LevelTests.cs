@@ -13,7 +13,7 @@ public class LevelTests : Engine
 	// A player who has seen the first tutorials of the menu (84) and the map (0) and passed the
 	// levels before `level` (with 3 stars each) starts the game, opens the map and presses start
 	// on the ready screen of the newest open level.
-	static void Enter(int level)
+	internal static void Enter(int level)
 	{
 		PlayerPrefs.SetString("teachingMark84", "True");
 		PlayerPrefs.SetString("teachingMark0", "True");
@@ -40,7 +40,7 @@ public class LevelTests : Engine
 	static Jelly[] Board() => JellysData.instance.m_jellyList.Cast<Jelly>().Where(j => j != null && j.m_type != Jelly.TYPE_ID.Obstacle).ToArray();
 
 	// Aims and fires as the game's own input code does (GameManager's aim, then the gun's shot).
-	static void Shoot(Vector3 at)
+	internal static void Shoot(Vector3 at)
 	{
 		GameManager.instance.getGunShootDirection(at);
 		Gun.instance.toSetGunShoot();
@@ -172,5 +172,10 @@ public class LevelTests : Engine
 		Assert.False(fuhuoInterface.instance.isShow());
 		Assert.Equal("True", PlayerPrefs.GetString("isFirstFastMode"));
 		Assert.Equal(0, Debug.exceptionCount);
+
+		// the next start reads it: its first run is not the forced loss again
+		NewStart();
+		Load("animationscripts");
+		Assert.True(GameManager.isFirstFastMode);
 	}
 }

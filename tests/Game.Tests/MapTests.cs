@@ -8,7 +8,7 @@ public class MapTests : Engine
 	const string UI = "UI Root (2D)/Camera/Anchor/";
 
 	// A start of a player who has seen every tutorial: the menu, then its start button to the map.
-	static void StartToTheMap()
+	internal static void StartToTheMap()
 	{
 		for (int i = 0; i < GameManager.teachingMark.Length; i++) PlayerPrefs.SetString("teachingMark" + i, "True");
 		Load("animationscripts");
@@ -22,7 +22,7 @@ public class MapTests : Engine
 	static void Click(Transform button) => button.gameObject.SendMessage("OnClick");
 
 	// The current level's ready panel, opened as the panels that close over it reopen it, once it has slid in.
-	static Transform ShowGameReady()
+	internal static Transform ShowGameReady()
 	{
 		RankSceneManager.instance.toShowLastGameReady();
 		PlayerLoop.Run(1.5f);
