@@ -14,7 +14,7 @@ public class LevelTests : Engine
 	// A player who has seen the first tutorials of the menu (84) and the map (0) and passed the
 	// levels before `level` (with 3 stars each) starts the game, opens the map and presses start
 	// on the ready screen of the newest open level.
-	static void Enter(int level)
+	internal static void Enter(int level)
 	{
 		PlayerPrefs.SetString("teachingMark84", "True");
 		PlayerPrefs.SetString("teachingMark0", "True");
@@ -48,7 +48,7 @@ public class LevelTests : Engine
 	}
 
 	// Aims and fires by a touch, and lets the shot fly.
-	static void Shoot(Vector3 at)
+	internal static void Shoot(Vector3 at)
 	{
 		Touch(at);
 		PlayerLoop.Run(2);
@@ -211,5 +211,10 @@ public class LevelTests : Engine
 		Assert.False(fuhuoInterface.instance.isShow());
 		Assert.Equal("True", PlayerPrefs.GetString("isFirstFastMode"));
 		Assert.Equal(0, Debug.exceptionCount);
+
+		// the next start reads it: its first run is not the forced loss again
+		NewStart();
+		Load("animationscripts");
+		Assert.True(GameManager.isFirstFastMode);
 	}
 }
