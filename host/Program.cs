@@ -125,7 +125,7 @@ public static class Program
 			UILabel label = go.GetComponents<UILabel>().FirstOrDefault(l => l.enabled);
 			UISprite sprite = go.GetComponents<UISprite>().FirstOrDefault(s => s.enabled);
 			string text = label != null ? label.text : go.GetComponents<TextMesh>().FirstOrDefault()?.text ?? go.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text;
-			bool click = go.GetComponents<UIEventListener>().Any(l => l.onClick != null);
+			bool click = go.GetComponents<UIEventListener>().Any(l => l.onClick != null) || go.GetComponents<UIButtonMessage>().Length > 0;
 			Vector3 at = default;
 			bool touch = cam != null && go.GetComponents<Collider>().Any(c =>
 			{

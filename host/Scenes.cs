@@ -17,6 +17,7 @@ public static class Scenes
 		GameObject tip = (GameObject)Resources.Load("MYUI/goumaitishi");
 		tip.GetComponent<goumaitishi>().tishi = Enumerable.Range(1, 10).Select(i => tip.transform.Find("tishi" + i).gameObject).ToArray();
 		((GameObject)Resources.Load("MYUI/MyNGUI")).GetComponent<MyNGUI>().goumaitishiG = tip;
+		Offers();
 		// The main menu is the first scene; the level map's "mainmenu" button loads it as
 		// "animationscripts", the older shop code as "mainmenu".
 		PlayerLoop.Scenes.Add(("animationscripts", MainMenu));
@@ -33,6 +34,36 @@ public static class Scenes
 		PlayerLoop.Scenes.Add(("gamescene_hauntedhouse", () => Level(Sence.SenceType.HauntedHouse)));
 		PlayerLoop.Scenes.Add(("gamescene_factory", () => Level(Sence.SenceType.Factory)));
 		PlayerLoop.Scenes.Add(("gamescene_rainbow", () => Level(Sence.SenceType.Rainbow)));
+	}
+
+	// MyNGUI's offer pop-ups, each a prefab of its own holding TuisongLibao: its buy button sends the
+	// offer's payment, its close button `guanbi`, wired by name (UIButtonMessage) as the scene does.
+	static void Offers()
+	{
+		MyNGUI ngui = ((GameObject)Resources.Load("MYUI/MyNGUI")).GetComponent<MyNGUI>();
+		ngui.chaozhilibao = Offer("chaozhilibao", "chaozhilibao");
+		ngui.chaozhilibao_kengdie = Offer("chaozhilibao_kengdie", "chaozhilibao");
+		ngui.youhuilibao = Offer("youhuilibao", "youhuilibao");
+		ngui.youhuilibao_kengdie = Offer("youhuilibao_kengdie", "youhuilibao");
+		ngui.jingxilibao = Offer("jingxilibao", "jingxilibao");
+		ngui.jingxilibao_kengdie = Offer("jingxilibao_kengdie", "jingxilibao");
+		ngui.wuxiantililibao = Offer("wuxiantililibao", "wuxiantililibao");
+		ngui.wuxiantililibao_kengdie = Offer("wuxiantililibao_kengdie", "wuxiantililibao");
+		ngui.xinshoulibao = Offer("xinshoulibao", "xinshoulibao");
+		ngui.yifenqian = Offer("yifenqian", "yifenqianlibao");
+	}
+
+	static GameObject Offer(string name, string buy)
+	{
+		GameObject offer = (GameObject)Resources.Load("MYUI/" + name);
+		offer.AddComponent<TuisongLibao>();
+		foreach ((string button, string function) in new[] { ("buyb", buy), ("closeb", "guanbi") })
+		{
+			UIButtonMessage m = offer.transform.Find(button).gameObject.AddComponent<UIButtonMessage>();
+			m.target = offer;
+			m.functionName = function;
+		}
+		return offer;
 	}
 
 	static GameObject Place(string path, params Type[] scripts) => PlayerLoop.Place(path, scripts);
@@ -181,6 +212,9 @@ public static class Scenes
 		nick.functionName = "OnInputOk";
 		// Camera.main, through which a touch picks a level button.
 		Place("Main Camera", typeof(Camera)).tag = "MainCamera";
+		// The leaderboard's two lists, each with the panel that its rows go under.
+		Place(UI + "paihangbang/haoyou_paihang/panel");
+		Place(UI + "paihangbang/shijie_paihang/panel");
 	}
 
 	static void Level(Sence.SenceType landscape)
@@ -234,6 +268,27 @@ public static class Scenes
 			Place("场景5/lvdai", typeof(TurnMaterialOffset));
 			Place("场景5/bg", typeof(Factorybg));
 		}
+		// The boss: a trigger on a kinematic body (it flies over the board and lands among the jellies),
+		// its box above its feet. What hits it: the lightning that a cleared peach strikes from above
+		// (a trigger column), and the gun's spray (a trigger, as it takes the jellies it meets too).
+		Transform boss = Prefab("boss", typeof(NewBoss2), typeof(BoxCollider), typeof(Rigidbody));
+		boss.GetComponent<BoxCollider>().isTrigger = boss.GetComponent<Rigidbody>().isKinematic = true;
+		boss.GetComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
+		jd.trans_boss = boss;
+		Transform shandian = Prefab("FX_shandian", typeof(ShandianFX), typeof(BoxCollider));
+		shandian.tag = "shandian";
+		shandian.GetComponent<BoxCollider>().isTrigger = true;
+		shandian.GetComponent<BoxCollider>().center = new Vector3(0, 3, 0);
+		shandian.GetComponent<BoxCollider>().size = new Vector3(1, 6, 1);
+		jd.trans_FX_shandian = shandian;
+		Transform spray = Prefab("spray", typeof(Spray), typeof(SphereCollider));
+		spray.tag = "Spray";
+		spray.GetComponent<SphereCollider>().isTrigger = true;
+		GameObject.Find("Gun").GetComponent<Gun>().trans_Spray = spray;
+		// The fast-mode prize wheel's six slots, 60 degrees apart (the scene's radius is not known: a plain 150).
+		GameObject.Find(UI + "fastmodewin").GetComponent<FastModeWin>().iconPos = Enumerable.Range(0, 6).Select(i => Quaternion.Euler(0, 0, 60 * i) * new Vector3(0, 150, 0)).ToArray();
+		// The energy point that a win gives back: an effect that flies (its tween) to the energy label.
+		GameObject.Find(UI + "winInterface").GetComponent<WinInterface>().trans_heartfx_add = Prefab("heartfx_add", typeof(heartFx_add), typeof(TweenPosition));
 	}
 
 	static void JumpBox()

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's widgets, panel, input, button, scroll bar, grid, UIEventListener and NGUITools (outside code, not in this project): they keep what the scripts set.
+// Stand-in for NGUI's widgets, panel, input, button, button message, scroll bar, grid, UIEventListener and NGUITools (outside code, not in this project): they keep what the scripts set.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -107,6 +107,20 @@ public class UIEventListener : MonoBehaviour
 		UIEventListener listener = go.GetComponent<UIEventListener>();
 		if (listener == null) listener = go.AddComponent<UIEventListener>();
 		return listener;
+	}
+}
+
+// A button wired by name in the scene: on click it sends its function, with its own object, to the
+// target (its own object when none is set).
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		if (string.IsNullOrEmpty(functionName)) return;
+		(target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }
 

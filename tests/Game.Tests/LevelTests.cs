@@ -123,6 +123,10 @@ public class LevelTests : Engine
 		Assert.True(GameManager.isRanked[0]);
 		Assert.Equal("True", PlayerPrefs.GetString("isRanked0"));
 		Assert.Equal(Rankbutton.State.Ranking, GameManager.rankbuttons_st[1]);
+		// the energy point that entering took comes back with the win's effect
+		PlayerLoop.Run(3);
+		Assert.Equal(5, GameManager.strength);
+		Assert.Equal(5, PlayerPrefs.GetInt("strength"));
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
@@ -152,7 +156,37 @@ public class LevelTests : Engine
 	}
 
 	[Fact]
-	public void TheFastLevelKeepsPushingRowsDownAndItsFirstRunEndsInTheFastModeLoss()
+	public void TheBossIsHitByThePeachesLightningInTheAirAndByTheSprayOnTheGround()
+	{
+		foreach (int t in new[] { 8, 9, 10, 11, 36, 37, 70 }) PlayerPrefs.SetString("teachingMark" + t, "True");
+		Enter(7);
+		NewBoss2 boss = Object.FindObjectOfType<NewBoss2>();
+		UISprite hp = GameObject.Find(UI + "gameui/Sprite (boss-血条)").GetComponent<UISprite>();
+		// the lightning that a cleared peach strikes (the game's own) where the boss takes that peach:
+		// 5 of its 100 points a hit, and after the third it lands
+		for (int hits = 1; hits <= 3; hits++)
+		{
+			for (int i = 0; i < 60 && !(boss.m_state == NewBoss2.State.AbsorbEnergy && boss.transform.position.y < 1.5f); i++) PlayerLoop.Run(0.25f);
+			JellysData.instance.addShandianFX(new Vector3(boss.transform.position.x, 0, boss.transform.position.z));
+			PlayerLoop.Run(0.5f);
+			Assert.Equal(1 - 0.05f * hits, hp.fillAmount, 3);
+		}
+		PlayerLoop.Run(1);
+		Assert.Equal(NewBoss2.State.Land, boss.m_state);
+		Assert.True(Gun.instance.isSpray());
+
+		// on the ground it takes the spray that the player aims at it, as it jumps about
+		for (int i = 0; i < 16; i++)
+		{
+			GameManager.instance.getGunShootDirection(boss.transform.position);
+			PlayerLoop.Run(0.25f);
+		}
+		Assert.True(hp.fillAmount < 0.84f);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
+	public void TheFastLevelKeepsPushingRowsDownItsFirstRunEndsInTheFastModeLossAndTheNextInThePrizeWheel()
 	{
 		Enter(4);
 		Assert.Equal("gamescene", Application.loadedLevelName);
@@ -171,6 +205,16 @@ public class LevelTests : Engine
 		Assert.True(loseInterface.instance.isShow());
 		Assert.False(fuhuoInterface.instance.isShow());
 		Assert.Equal("True", PlayerPrefs.GetString("isFirstFastMode"));
+
+		// played again, the run that reaches the line ends in the win's prize wheel: no hits, the
+		// first tier's six coin prizes
+		GameObject.Find(UI + "loseInterface/Again").SendMessage("OnClick");
+		PlayerLoop.Run(5);
+		for (int i = 0; i < 60 && !FastModeWin.instance.isShow(); i++) { Input.TouchAt(640, 360); PlayerLoop.Run(1); }
+		Assert.True(FastModeWin.instance.isShow());
+		Assert.False(loseInterface.instance.isShow());
+		Transform wheel = FastModeWin.instance.transform.Find("panel_zp/zhuanpan");
+		Assert.Equal(new[] { "x10", "x12", "x15", "x18", "x20", "x25" }, wheel.Cast<Transform>().Select(t => t.Find("num").GetComponent<UILabel>().text));
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 }

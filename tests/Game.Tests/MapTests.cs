@@ -73,26 +73,30 @@ public class MapTests : Engine
 		StartToTheMap();
 		Assert.False(GameManager.downStrength());
 
-		// the start is refused and the unlimited energy pack is offered
+		// the start is refused and the unlimited energy pack is offered; closing the offer shows the
+		// refill for 600 gold: 500 is not enough
 		Transform ready = ShowGameReady();
-		Click(ready.Find("yesb"));
-		PlayerLoop.Run(2);
+		Transform shop = Taskinshop.instance.transform;
+		void StartAndCloseTheOffer()
+		{
+			Click(ready.Find("yesb"));
+			PlayerLoop.Run(0.5f);
+			Transform offer = MyNGUI.Instance.UIParent.transform.Find("wuxiantililibao(Clone)");
+			Assert.Single(offer.GetComponents<TuisongLibao>());
+			Click(offer.Find("closeb"));
+			PlayerLoop.Run(1.5f);
+			Assert.True(offer == null);
+		}
+		StartAndCloseTheOffer();
 		Assert.Equal("newSelecthurdles", Application.loadedLevelName);
 		Assert.True(GameReady.instance.isShow());
-		Assert.Equal("wuxiantililibao", TuisongLibao.libao);
-
-		// closing that offer shows the refill for 600 gold (TuisongLibao.guanbi): 500 is not enough
-		Transform shop = Taskinshop.instance.transform;
-		Taskinshop.instance.toShow(2);
-		PlayerLoop.Run(1.5f);
 		Click(shop.Find("tili/yesb"));
 		PlayerLoop.Run(1.5f);
 		Assert.Equal(0, GameManager.strength);
 		Assert.Equal(500, GameManager.gold);
 
 		GameManager.addGold(200);
-		Taskinshop.instance.toShow(2);
-		PlayerLoop.Run(1.5f);
+		StartAndCloseTheOffer();
 		Click(shop.Find("tili/yesb"));
 		PlayerLoop.Run(1.5f);
 		Assert.Equal(5, PlayerPrefs.GetInt("strength"));
@@ -102,6 +106,26 @@ public class MapTests : Engine
 		PlayerLoop.Run(3);
 		Assert.StartsWith("gamescene", Application.loadedLevelName);
 		Assert.Equal(4, GameManager.strength);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
+	public void TheLeaderboardButtonOpensTheFriendsListAndItsTabTheWorldList()
+	{
+		StartToTheMap();
+		Click(GameObject.Find(UI + "Panel2/buttons/paihangbang").transform);
+		PlayerLoop.Run(0.5f);
+		Assert.True(paihangbang.instance.isShow());
+		// 15 rows, numbered, with the scores going down
+		Transform friends = paihangbang.instance.haoyou_paihang.transform.GetChild(0);
+		Assert.Equal(15, friends.childCount);
+		Assert.Equal("15", friends.GetChild(14).Find("num").GetComponent<UILabel>().text);
+		Assert.True(int.Parse(friends.GetChild(0).Find("score").GetComponent<UILabel>().text) > int.Parse(friends.GetChild(14).Find("score").GetComponent<UILabel>().text));
+
+		Click(paihangbang.instance.transform.Find("quanbu"));
+		PlayerLoop.Run(0.5f);
+		Assert.False(paihangbang.instance.haoyou_paihang.activeSelf);
+		Assert.Equal(15, paihangbang.instance.shijie_paihang.transform.GetChild(0).childCount);
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
