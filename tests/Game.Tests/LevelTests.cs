@@ -217,8 +217,8 @@ public class LevelTests : Engine
 		// on the ground it takes the spray that the player aims at it, as it jumps about
 		for (int i = 0; i < 16; i++)
 		{
-			GameManager.instance.getGunShootDirection(boss.transform.position);
-			PlayerLoop.Run(0.25f);
+			Touch(boss.transform.position);
+			PlayerLoop.Run(0.15f);
 		}
 		Assert.True(hp.fillAmount < 0.84f);
 		Assert.Equal(0, Debug.exceptionCount);
