@@ -209,6 +209,8 @@ public static class Scenes
 		rsm.line = new[] { Prefab("line_ranked"), Prefab("line_open") };
 		// The achievement panel that the map's achb opens.
 		rsm.trans_ach = Prefab("achievement", typeof(Achievement2));
+		// its two lists, which it finds by name, go with it when it closes
+		foreach (string grid in new[] { "UIGrid", "UIGrid2" }) rsm.trans_ach.Find(grid).gameObject.AddComponent<UIGrid>();
 		Place(UI + "Panel2", typeof(Stv_buttonSelect));
 		Place(UI + "Panel2/buttons/itemshopb", typeof(ShopbAni));
 		Place(UI + "Panel2/buttons/bookb", typeof(BookbAni));
