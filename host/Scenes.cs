@@ -304,10 +304,12 @@ public static class Scenes
 		ui.itemusecolor = new[] { Color.white, new Color(0.5f, 0.5f, 0.5f) };
 		ui.comboColor = new[] { Color.white, Color.yellow, new Color(1, 0.5f, 0), Color.red };
 		Place(UI + "gamebegin", typeof(GameBegin));
-		Place(UI + "winInterface", typeof(WinInterface));
+		// The energy point that a win gives back: an effect that flies (its tween) to the energy label.
+		Put<WinInterface>(UI + "winInterface").trans_heartfx_add = Prefab("heartfx_add", typeof(heartFx_add), typeof(TweenPosition));
 		Place(UI + "loseInterface", typeof(loseInterface));
 		Place(UI + "fuhuoInterface", typeof(fuhuoInterface));
-		Place(UI + "fastmodewin", typeof(FastModeWin));
+		// The fast-mode prize wheel's six slots, 60 degrees apart (the scene's radius is not known: a plain 150).
+		Put<FastModeWin>(UI + "fastmodewin").iconPos = Enumerable.Range(0, 6).Select(i => Quaternion.Euler(0, 0, 60 * i) * new Vector3(0, 150, 0)).ToArray();
 		Place(UI + "gamepause", typeof(GamePause));
 		Place(UI + "gameset", typeof(GameSet));
 		Place(UI + "customerservice", typeof(CustomerService));
@@ -340,11 +342,7 @@ public static class Scenes
 		Transform spray = Prefab("spray", typeof(Spray), typeof(SphereCollider));
 		spray.tag = "Spray";
 		spray.GetComponent<SphereCollider>().isTrigger = true;
-		GameObject.Find("Gun").GetComponent<Gun>().trans_Spray = spray;
-		// The fast-mode prize wheel's six slots, 60 degrees apart (the scene's radius is not known: a plain 150).
-		GameObject.Find(UI + "fastmodewin").GetComponent<FastModeWin>().iconPos = Enumerable.Range(0, 6).Select(i => Quaternion.Euler(0, 0, 60 * i) * new Vector3(0, 150, 0)).ToArray();
-		// The energy point that a win gives back: an effect that flies (its tween) to the energy label.
-		GameObject.Find(UI + "winInterface").GetComponent<WinInterface>().trans_heartfx_add = Prefab("heartfx_add", typeof(heartFx_add), typeof(TweenPosition));
+		gun.GetComponent<Gun>().trans_Spray = spray;
 	}
 
 	static void JumpBox()

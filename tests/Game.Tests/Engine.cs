@@ -43,6 +43,13 @@ public abstract class Engine : IDisposable
 		PlayerLoop.Run(0.5f);
 	}
 
+	// A touch (through the host) where the camera (by default the main one) sees the point.
+	protected static void Touch(Vector3 at, Camera camera = null)
+	{
+		Vector3 p = (camera ?? Camera.main).WorldToScreenPoint(at);
+		Program.Command(FormattableString.Invariant($"touch {p.x} {p.y}"));
+	}
+
 	public void Dispose()
 	{
 		PlayerLoop.Reset();

@@ -40,13 +40,6 @@ public class LevelTests : Engine
 
 	static Jelly[] Board() => JellysData.instance.m_jellyList.Cast<Jelly>().Where(j => j != null && j.m_type != Jelly.TYPE_ID.Obstacle).ToArray();
 
-	// A touch (through the host) where the main camera sees the point.
-	static void Touch(Vector3 at)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(at);
-		Program.Command(FormattableString.Invariant($"touch {p.x} {p.y}"));
-	}
-
 	// Aims and fires by a touch, and lets the shot fly.
 	internal static void Shoot(Vector3 at)
 	{

@@ -22,13 +22,6 @@ public class MapTests : Engine
 	static string Label(string path) => GameObject.Find(UI + path).GetComponent<UILabel>().text;
 	static void Click(Transform button) => button.gameObject.SendMessage("OnClick");
 
-	// A touch (through the host) where the camera sees the object.
-	static void Touch(Camera camera, Transform t)
-	{
-		Vector3 p = camera.WorldToScreenPoint(t.position);
-		Program.Command(FormattableString.Invariant($"touch {p.x} {p.y}"));
-	}
-
 	// The current level's ready panel, opened as the panels that close over it reopen it, once it has slid in.
 	internal static Transform ShowGameReady()
 	{
@@ -58,10 +51,10 @@ public class MapTests : Engine
 	{
 		for (int i = 0; i < 2; i++) PlayerPrefs.SetString("isRanked" + i, "True");
 		StartToTheMap();
-		Touch(Camera.main, GameObject.Find("rankscene0(Clone)/RankButton3").transform);
+		Touch(GameObject.Find("rankscene0(Clone)/RankButton3").transform.position);
 		PlayerLoop.Run(1.5f);
 		Assert.False(GameReady.instance.isShow());
-		Touch(Camera.main, GameObject.Find("rankscene0(Clone)/RankButton2").transform);
+		Touch(GameObject.Find("rankscene0(Clone)/RankButton2").transform.position);
 		PlayerLoop.Run(1.5f);
 		Assert.True(GameReady.instance.isShow());
 		Assert.Equal("3", Label("gameready/RankID/rank"));
@@ -195,9 +188,9 @@ public class MapTests : Engine
 		Transform ready = ShowGameReady();
 		GameReadyItem[] items = ready.GetComponentsInChildren<GameReadyItem>();
 		Camera ui = GameObject.Find("UI Root (2D)/Camera").GetComponent<Camera>();
-		Touch(ui, items[0].transform);   // the aiming line, 100 gold
-		Touch(ui, items[2].transform);   // the wild jellies: 200 gold in all is too much, a pack is offered
-		Touch(ui, items[1].transform);   // the extra steps, owned: free
+		Touch(items[0].transform.position, ui);   // the aiming line, 100 gold
+		Touch(items[2].transform.position, ui);   // the wild jellies: 200 gold in all is too much, a pack is offered
+		Touch(items[1].transform.position, ui);   // the extra steps, owned: free
 		Assert.True(items[0].isSelect() && items[1].isSelect());
 		Assert.False(items[2].isSelect());
 		Assert.Equal("jingxilibao", TuisongLibao.libao);
@@ -288,11 +281,11 @@ public class MapTests : Engine
 
 		// a touch on the first kind's tab selects it, one on the close closes the book
 		BookLabel_b[] tabs = book.GetComponentsInChildren<BookLabel_b>();
-		Touch(Camera.main, tabs.First(b => b.type == 0).transform);
+		Touch(tabs.First(b => b.type == 0).transform.position);
 		PlayerLoop.Run(1);
 		Assert.True(tabs.First(b => b.type == 0).isSelected());
 		Assert.False(tabs.First(b => b.type == 3).isSelected());
-		Touch(Camera.main, book.Find("close"));
+		Touch(book.Find("close").position);
 		PlayerLoop.Run(3);
 		Assert.False(TeachingBook.instance.isShow());
 		Assert.Equal(0, Debug.exceptionCount);
