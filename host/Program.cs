@@ -35,7 +35,7 @@ public static class Program
 				case "release": Raise(arg, go => Pointer<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData()))); break;
 				case "type":
 					string[] words = arg.Split(' ');
-					int k = words.Length - 1;
+					int k = words.Length;
 					while (k > 1 && Lookup(string.Join(" ", words.Take(k))) == null) k--;
 					string text = string.Join(" ", words.Skip(k));
 					Raise(string.Join(" ", words.Take(k)), go => go.GetComponent<UIInput>().Submit(text));

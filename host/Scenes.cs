@@ -266,23 +266,27 @@ public static class Scenes
 		Common();
 		LevelData();
 		GameManager gm = Put<GameManager>("GameManager");
-		// A touch aims and fires through the ground under the board (layer 8) and swaps the bubble
-		// through the gun (layer 9): triggers, which nothing rests on.
+		// A touch aims and fires through the ground (layer 8), its top on the board's plane, and swaps the
+		// bubble through the gun (layer 9): triggers, which nothing rests on.
 		GameObject ground = Place("Ground", typeof(BoxCollider));
 		ground.layer = 8;
 		ground.GetComponent<BoxCollider>().isTrigger = true;
 		ground.transform.localScale = new Vector3(40, 0.1f, 40);
-		ground.transform.position = new Vector3(0, -0.5f, 0);
+		ground.transform.position = new Vector3(0, -0.05f, 0);
 		gm.m_goundLayer = 1 << 8;
 		gm.m_gunTurnLayer = 1 << 9;
 		// The shot's tail for each kind of jelly.
 		gm.shootjtailings = Enum.GetValues<Jelly.TYPE_ID>().Select(t => new GameManager.ShootJTailing { shootJtype = t, shootJPre = Prefab("tail_" + t) }).ToArray();
 		JellysData jd = Put<JellysData>("JellysData");
-		// One prefab per kind of jelly, one burst per dye colour, one star picture per star count.
+		// One prefab per kind of jelly, one burst per dye colour, one star picture per star count. A jelly's
+		// collider is as big as a landed shot's (GameManager.UpdateShootJelly) and bounces off the walls.
+		PhysicMaterial bouncy = new PhysicMaterial { bounciness = 1 };
 		jd.m_allJelly = Enum.GetValues<Jelly.TYPE_ID>().Select(t =>
 		{
 			Transform p = Prefab(t.ToString(), typeof(Jelly), typeof(SphereCollider), typeof(Rigidbody));
 			p.GetComponent<Jelly>().m_type = t;
+			p.GetComponent<SphereCollider>().radius = 0.34f;
+			p.GetComponent<SphereCollider>().material = bouncy;
 			p.tag = "jelly";
 			return new JellysData.JellysTable { m_jellyType = t, jellyPrefab = p, name = t.ToString() };
 		}).ToArray();
@@ -292,10 +296,21 @@ public static class Scenes
 		// between them, the code's default), the lose line below the tenth row, the gun under the board.
 		jd.h_interval = 0.7f;
 		jd.loseLine = 1.5f;
+		// The walls (tag "bound", layer 10, on which the gun's guide line finds them): at the sides of the
+		// nine jellies of a long row and beyond the far row, half a pitch from them.
+		foreach ((string name, float x, float z, float width, float length) in new[] { ("lbound", jd.h_pos - 0.85f, -1.5f, 1, 12), ("rbound", jd.h_pos + 8 * jd.h_interval + 0.85f, -1.5f, 1, 12), ("Upbound", 0, -5.35f, 12, 1) })
+		{
+			GameObject wall = Place(name, typeof(BoxCollider));
+			wall.tag = "bound";
+			wall.layer = 10;
+			wall.transform.position = new Vector3(x, 0, z);
+			wall.transform.localScale = new Vector3(width, 1, length);
+		}
 		GameObject gun = Place("Gun", typeof(Gun), typeof(SphereCollider));
 		gun.transform.position = new Vector3(0, 0, 4);
 		gun.layer = 9;
 		gun.GetComponent<SphereCollider>().isTrigger = true;
+		gun.GetComponent<Gun>().layer = 1 << 10;
 		Place("Sence", typeof(Sence));
 		Place("Cages", typeof(Cages));
 		// The skill panel starts before the game UI, which may hide it (timed levels) before its Start.

@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics and cameras (UnityEngine is not in this project), plainly: sphere and box
 // colliders in world space, raycasts, rigidbodies moved by their velocity (a falling one rests on what it
-// comes down onto), collision and trigger messages.
+// comes down onto, a bouncy one bounces off a static collider), collision and trigger messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112 }
-	public class PhysicMaterial : Object { }
+	public class PhysicMaterial : Object { public float bounciness; }
 
 	public struct LayerMask
 	{
@@ -133,6 +133,17 @@ namespace UnityEngine
 			fell -= sunk - 0.001f;
 			velocity.y = 0;
 		}
+		// Unity's contact response off a static collider, plainly: the velocity into it (across the face that
+		// the body came from in this step) turns back by the body's bounciness, and the body is put back to
+		// touching it (a hair into it).
+		internal void Bounce(Collider self, Collider other, float dt)
+		{
+			Vector3 c = self.Center, before = c - velocity * dt, p = Physics.Closest(other, before), n = (before - p).normalized;
+			float into = Vector3.Dot(velocity, n);
+			if (n == Vector3.zero || into >= 0) return;
+			velocity -= (1 + self.material.bounciness) * into * n;
+			transform.position += n * (self.Radius - 0.001f - Vector3.Dot(c - p, n));
+		}
 	}
 
 	public static class Physics
@@ -205,13 +216,26 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int mask) =>
 			Colliders(mask).Where(c => (c.Center - position).magnitude <= radius + c.Extent(position - c.Center)).ToArray();
 
-		// Two boxes overlap where they are apart across none of the world axes; otherwise along the line between the centres.
+		// The point of a collider nearest to p (p itself inside a box).
+		internal static Vector3 Closest(Collider c, Vector3 p)
+		{
+			Vector3 d = p - c.Center;
+			if (!(c is BoxCollider box)) return c.Center + d.normalized * Math.Min(d.magnitude, c.Radius);
+			Quaternion r = c.transform.rotation;
+			Vector3 l = Quaternion.Inverse(r) * d, h = box.Half;
+			return c.Center + r * new Vector3(Mathf.Clamp(l.x, -h.x, h.x), Mathf.Clamp(l.y, -h.y, h.y), Mathf.Clamp(l.z, -h.z, h.z));
+		}
+
+		// Two boxes overlap where they are apart across none of the world axes; a sphere and a box where the
+		// box's nearest point is in the sphere; otherwise along the line between the centres.
 		static bool Overlap(Collider a, Collider b)
 		{
 			Vector3 d = b.Center - a.Center;
 			if (a is BoxCollider p && b is BoxCollider q)
 				return Math.Abs(d.x) <= p.Across(Vector3.right) + q.Across(Vector3.right) && Math.Abs(d.y) <= p.Across(Vector3.up) + q.Across(Vector3.up)
 					&& Math.Abs(d.z) <= p.Across(Vector3.forward) + q.Across(Vector3.forward);
+			if (a is SphereCollider && b is BoxCollider) return (Closest(b, a.Center) - a.Center).magnitude <= a.Radius;
+			if (a is BoxCollider && b is SphereCollider) return (Closest(a, b.Center) - b.Center).magnitude <= b.Radius;
 			return d.magnitude <= a.Extent(d) + b.Extent(-d);
 		}
 
@@ -221,7 +245,8 @@ namespace UnityEngine
 		}
 
 		// One fixed step: bodies move by their velocity, those that came down onto a collider rest on it
-		// (the lower first, so that one may rest on another), then overlaps raise the enter and exit messages.
+		// (the lower first, so that one may rest on another), bouncy ones bounce off static colliders, then
+		// overlaps raise the enter and exit messages.
 		internal static void Step(float dt)
 		{
 			List<Collider> all = Colliders(~0).ToList();
@@ -230,6 +255,9 @@ namespace UnityEngine
 			foreach (Collider a in all.Where(c => !c.isTrigger && c.attachedRigidbody?.fell > 0).OrderBy(c => c.Center.y).ToArray())
 				foreach (Collider b in all)
 					if (!b.isTrigger && b.attachedRigidbody != a.attachedRigidbody && Overlap(a, b)) a.attachedRigidbody.Land(a, b);
+			foreach (Collider a in all.Where(c => !c.isTrigger && c.material?.bounciness > 0 && c.attachedRigidbody?.isKinematic == false))
+				foreach (Collider b in all)
+					if (!b.isTrigger && b.attachedRigidbody == null && Overlap(a, b)) a.attachedRigidbody.Bounce(a, b, dt);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)

@@ -53,16 +53,16 @@ public class LevelTests : Engine
 		Enter(0);
 		Assert.Equal("gamescene", Application.loadedLevelName);
 
-		// rank1: six rows, 51 jellies with the peach in the middle of the first (farthest) row, and
-		// its three colours (16, 17 and 17 of them) shuffled among themselves
+		// rank1: six rows shown, 44 jellies with the peach in the middle of the first (farthest) row at
+		// the end of an open lane, and its three colours (14, 14 and 15 of them) shuffled among themselves
 		Jelly[] board = Board();
-		Assert.Equal(51, board.Length);
+		Assert.Equal(44, board.Length);
 		Jelly peach = Assert.Single(board, j => j.m_type == Jelly.TYPE_ID.Clearance_桃子);
 		Assert.Equal(board.Min(j => j.transform.position.z), peach.transform.position.z);
 		Assert.Equal(4, board.Count(j => j.transform.position.z == peach.transform.position.z && j.transform.position.x < peach.transform.position.x));
 		var colours = board.Where(j => j != peach).GroupBy(j => j.m_type).ToArray();
 		Assert.Subset(new[] { Jelly.TYPE_ID.RED, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.YELLOW }.ToHashSet(), colours.Select(g => g.Key).ToHashSet());
-		Assert.Equal(new[] { 16, 17, 17 }, colours.Select(g => g.Count()).OrderBy(n => n));
+		Assert.Equal(new[] { 14, 14, 15 }, colours.Select(g => g.Count()).OrderBy(n => n));
 		Assert.Equal(25, JellysData.instance.gameSteps);
 		Assert.Equal("25", GameObject.Find(UI + "gameui/steps").GetComponent<UILabel>().text);
 		Assert.Equal(0, Debug.exceptionCount);
@@ -102,6 +102,21 @@ public class LevelTests : Engine
 	}
 
 	[Fact]
+	public void AShotAtASideWallBouncesOffItAndLandsOnTheBoard()
+	{
+		Enter(1);
+		PlayerLoop.Run(4);
+		Jelly shot = GameManager.instance.m_getShootJelly;
+		// aimed at the left wall beside the gun, it comes off the wall toward the board's other side
+		Shoot(new Vector3(-3.2f, 0, 2));
+		Assert.Equal(24, JellysData.instance.gameSteps);
+		Assert.True(RankData.isShootOff);
+		Assert.True(shot == null || JellysData.instance.m_jellyList.Contains(shot) && shot.transform.position.x > 0);
+		Assert.Equal(Jelly.State.BESHOOT, GameManager.instance.m_getShootJelly.m_state);
+		Assert.Equal(0, Debug.exceptionCount);
+	}
+
+	[Fact]
 	public void ATouchOnTheGunSwapsTheBubblesAndAShotIntoTwoOfItsColourPopsThemAndScores()
 	{
 		Enter(1);
@@ -134,23 +149,23 @@ public class LevelTests : Engine
 	}
 
 	[Fact]
-	public void TheFirstLevelsTutorialShotDropsThePeachWinsAndSavesTheLevelAsPassed()
+	public void TheFirstLevelsTutorialShotHitsThePeachWinsAndSavesTheLevelAsPassed()
 	{
 		Enter(0);
 		PlayerLoop.Run(4);
-		// tutorial 67 ("hit the UFO"), a tap, then 76 whose finger fires straight ahead
+		// tutorial 67 ("hit the UFO"), a tap, then 76 whose finger fires straight ahead, up the lane
 		Assert.True(newTeaching.instance.isTeaching(67));
 		Input.TouchAt(640, 360);
 		PlayerLoop.Run(1);
 		GameObject.Find(UI + "newTeaching/teach76/finger").SendMessage("OnClick");
 		PlayerLoop.Run(1);
 		Assert.True(GameManager.instance.isGameWin);
-		Assert.Empty(Board());
 		Assert.False(WinInterface.instance.isShow());
 
 		// the steps left are fired off as a bonus, then the win interface shows and the level is saved
 		for (int i = 0; i < 30 && !WinInterface.instance.isShow(); i++) PlayerLoop.Run(1);
 		Assert.True(WinInterface.instance.isShow());
+		Assert.Empty(Board());
 		Assert.Equal(0, JellysData.instance.gameSteps);
 		Assert.True(GameManager.isRanked[0]);
 		Assert.Equal("True", PlayerPrefs.GetString("isRanked0"));

@@ -24,8 +24,8 @@ public class RankDataTests : Engine
 	{
 		RankData.RankDataTable t = Read(0);
 		Assert.Equal(RankData.GameMode.StepMode, RankData.instance.gamemode);
-		Assert.Equal(6, t.m_果冻行数.Length);
-		Assert.Equal(new[] { Jelly.TYPE_ID.RED, Jelly.TYPE_ID.RED, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.Clearance_桃子, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.RED, Jelly.TYPE_ID.RED }, t.m_果冻行数[0].m_行果冻数);
+		Assert.Equal(8, t.m_果冻行数.Length);
+		Assert.Equal(new[] { Jelly.TYPE_ID.RED, Jelly.TYPE_ID.RED, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.Clearance_桃子, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.RED, Jelly.TYPE_ID.RED }, t.m_果冻行数[2].m_行果冻数);
 		Assert.Equal(Jelly.TYPE_ID.NULL, t.m_果冻行数[1].m_行果冻数[8]);
 		Assert.Equal(new[] { Jelly.TYPE_ID.RED, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.RED, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.YELLOW }, t.m_射击球);
 		Assert.Equal(new[] { Jelly.TYPE_ID.RED, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.YELLOW }, t.m_随机总颜色);
@@ -114,9 +114,10 @@ public class RankDataTests : Engine
 			RankData.GameMode mode = GameManager.bossrankid.Contains(rank) ? RankData.GameMode.BossMode
 				: GameManager.fastModeid.Contains(rank) ? RankData.GameMode.TimeMode : RankData.GameMode.StepMode;
 			Assert.Equal((rank, mode), (rank, RankData.instance.gamemode));
-			// the level's landscape, its first rows shown, and what the gun fires
+			// the level's landscape, its first rows shown with a row behind them that holds the board
+			// up (JellysData.addMountJellys), and what the gun fires
 			Assert.NotEmpty(t.m_场景元素);
-			Assert.InRange(t.showline, 1, t.m_果冻行数.Length);
+			Assert.InRange(t.showline, 1, t.m_果冻行数.Length - 1);
 			Assert.NotEmpty(t.m_射击球);
 			Assert.DoesNotContain(Jelly.TYPE_ID.NULL, t.m_射击球);
 			// a peach to drop within the steps, clearances to count against the clock, or a boss to beat in time
@@ -135,8 +136,9 @@ public class RankDataTests : Engine
 	{
 		RankData.RankDataTable t = Read(3, masterRank: 0);
 		Assert.Equal(15, t.step_步数);
+		Assert.InRange(t.showline, 1, t.m_果冻行数.Length - 1);
 		Assert.Equal(300, t.maxGold);
-		Assert.Equal(new[] { Jelly.TYPE_ID.RED, Jelly.TYPE_ID.GREEN, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.Clearance_桃子, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.GREEN, Jelly.TYPE_ID.RED }, t.m_果冻行数[0].m_行果冻数);
+		Assert.Equal(new[] { Jelly.TYPE_ID.RED, Jelly.TYPE_ID.GREEN, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.Clearance_桃子, Jelly.TYPE_ID.BLUE, Jelly.TYPE_ID.YELLOW, Jelly.TYPE_ID.GREEN, Jelly.TYPE_ID.RED }, t.m_果冻行数[2].m_行果冻数);
 		Assert.Equal(RankData.GameMode.StepMode, RankData.instance.gamemode);
 		// the rank's own level (the snow level) is not read
 		Assert.Null(RankData.instance.m_关卡数[3].m_果冻行数);
