@@ -70,15 +70,17 @@ public class LevelTests : Engine
 
 
 	[Fact]
-	public void AShotSpendsAStepAndOutOfStepsTheReviveOfferRunsOutIntoTheLoss()
+	public void ABankShotSpendsAStepAndOutOfStepsTheReviveOfferRunsOutIntoTheLoss()
 	{
 		Enter(1);
 		PlayerLoop.Run(4);
 		Jelly shot = GameManager.instance.m_getShootJelly;
-		Shoot(new Vector3(0, 0, -2));
+		// aimed at the left wall beside the gun, it comes off the wall toward the board's other side
+		Shoot(new Vector3(-3.2f, 0, 2));
 		Assert.Equal(24, JellysData.instance.gameSteps);
+		Assert.True(RankData.isShootOff);
 		// it joined the board (or went with the match it made), and the next bubble is loaded
-		Assert.True(shot == null || JellysData.instance.m_jellyList.Contains(shot));
+		Assert.True(shot == null || JellysData.instance.m_jellyList.Contains(shot) && shot.transform.position.x > 0);
 		Assert.NotSame(shot, GameManager.instance.m_getShootJelly);
 		Assert.Equal(Jelly.State.BESHOOT, GameManager.instance.m_getShootJelly.m_state);
 		Assert.False(GameManager.instance.isGameWin);
@@ -98,21 +100,6 @@ public class LevelTests : Engine
 		Assert.Equal(0, JellysData.instance.gameSteps);
 		Assert.Equal(1, PlayerPrefs.GetInt("loseGameNum1"));
 		Assert.False(PlayerPrefs.HasKey("isRanked1"));
-		Assert.Equal(0, Debug.exceptionCount);
-	}
-
-	[Fact]
-	public void AShotAtASideWallBouncesOffItAndLandsOnTheBoard()
-	{
-		Enter(1);
-		PlayerLoop.Run(4);
-		Jelly shot = GameManager.instance.m_getShootJelly;
-		// aimed at the left wall beside the gun, it comes off the wall toward the board's other side
-		Shoot(new Vector3(-3.2f, 0, 2));
-		Assert.Equal(24, JellysData.instance.gameSteps);
-		Assert.True(RankData.isShootOff);
-		Assert.True(shot == null || JellysData.instance.m_jellyList.Contains(shot) && shot.transform.position.x > 0);
-		Assert.Equal(Jelly.State.BESHOOT, GameManager.instance.m_getShootJelly.m_state);
 		Assert.Equal(0, Debug.exceptionCount);
 	}
 
