@@ -124,7 +124,7 @@ public class Android_QQ : MonoBehaviour {
         string part2 = "&oauth_consumer_key=" + Oauth_consumer_key;
         string part3 = "&openid=" + QQ_openID;
 
-        string url = "https://graph.qq.com/user/get_app_friends" + part1 + part2 + part3
+        string url = "https://graph.qq.com/user/get_user_info" + part1 + part2 + part3
                     + "&format=json";
         WWW userData = new WWW(url);
         yield return userData;
