@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// One scripted actor spawned by Animationscripts; it plays its own list of timed orders and drives
@@ -71,7 +72,7 @@ public class AnimatedObjects : MonoBehaviour {
 		if(elem.st!=Animationscripts.AOSTATE.say){
 			if(elem.faceTo!=null){
 				if(elem.faceTo.CompareTo(string.Empty)!=0)
-					faceTo = float.Parse(elem.faceTo);
+					faceTo = float.Parse(elem.faceTo, CultureInfo.InvariantCulture);
 			}
 		}
 		// An empty or missing faceto keeps the previous faceTo value, which is 0 on a fresh
@@ -94,7 +95,7 @@ public class AnimatedObjects : MonoBehaviour {
 			if(faceTo!=null){
 				if(faceTo.CompareTo(string.Empty)!=0)
 				{
-					this.faceTo = float.Parse(faceTo);
+					this.faceTo = float.Parse(faceTo, CultureInfo.InvariantCulture);
 					if(this.faceTo !=0 )
 					{
 						transform.localEulerAngles += new Vector3(0,this.faceTo,0);

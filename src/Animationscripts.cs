@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Loads a timed scene script from Resources, spawns each actor when its delay runs out, and when
@@ -314,7 +315,7 @@ public class Animationscripts : MonoBehaviour {
 			string stype = node.GetValue("ROOT>0>animationscripts>"+i+">@type");
 			// The actor-level timelater is required; if it is missing or not a number, float.Parse
 			// throws.
-			float outDelay = float.Parse( node.GetValue("ROOT>0>animationscripts>"+i+">@timelater") );
+			float outDelay = float.Parse( node.GetValue("ROOT>0>animationscripts>"+i+">@timelater"), CultureInfo.InvariantCulture );
 			AniObjElements elem = new AniObjElements();
 			elem.type = getAOTYPE(stype);
 			elem.outDelay = outDelay;
@@ -339,19 +340,19 @@ public class Animationscripts : MonoBehaviour {
 				// If any of the three coordinates is missing the position stays at zero; a partial
 				// position is not used.
 				if(!isNullString(posx) && !isNullString(posy) && !isNullString(posz)){
-					ppp = new Vector3( float.Parse(posx), float.Parse(posy), float.Parse(posz) );
+					ppp = new Vector3( float.Parse(posx, CultureInfo.InvariantCulture), float.Parse(posy, CultureInfo.InvariantCulture), float.Parse(posz, CultureInfo.InvariantCulture) );
 				}
 				elems.pos = ppp;
 				
 				string timelater = node.GetValue("ROOT>0>animationscripts>"+i+">order>"+j+">@timelater");
 				if(!isNullString(timelater)){
-					elems.laterTime = float.Parse(timelater);
+					elems.laterTime = float.Parse(timelater, CultureInfo.InvariantCulture);
 				}
 				
 				
 				string allTime = node.GetValue("ROOT>0>animationscripts>"+i+">order>"+j+">@time");
 				if(!isNullString(allTime)){
-					elems.time = float.Parse(allTime);
+					elems.time = float.Parse(allTime, CultureInfo.InvariantCulture);
 				}
 				
 				string stFaceTo = node.GetValue("ROOT>0>animationscripts>"+i+">order>"+j+">@faceto");

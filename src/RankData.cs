@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Globalization;
 
 [AddComponentMenu("MyGame/RankData")]
 public class RankData : MonoBehaviour {
@@ -502,10 +503,10 @@ public class RankData : MonoBehaviour {
 			if(strTmp != null) {
 				// The four timing values are read only when outtime is present; otherwise they
 				// stay 0.
-				m_关卡数[tmp_Index].m_场景元素[i].outtime= float.Parse(strTmp);
-				m_关卡数[tmp_Index].m_场景元素[i].losemaxtime = float.Parse(rootNode.GetValue("ROOT>0>sencetype>"+i+">@losemaxtime"));
-				m_关卡数[tmp_Index].m_场景元素[i].losemintime = float.Parse(rootNode.GetValue("ROOT>0>sencetype>"+i+">@losemintime"));
-				m_关卡数[tmp_Index].m_场景元素[i].intime = float.Parse(rootNode.GetValue("ROOT>0>sencetype>"+i+">@intime"));
+				m_关卡数[tmp_Index].m_场景元素[i].outtime= float.Parse(strTmp, CultureInfo.InvariantCulture);
+				m_关卡数[tmp_Index].m_场景元素[i].losemaxtime = float.Parse(rootNode.GetValue("ROOT>0>sencetype>"+i+">@losemaxtime"), CultureInfo.InvariantCulture);
+				m_关卡数[tmp_Index].m_场景元素[i].losemintime = float.Parse(rootNode.GetValue("ROOT>0>sencetype>"+i+">@losemintime"), CultureInfo.InvariantCulture);
+				m_关卡数[tmp_Index].m_场景元素[i].intime = float.Parse(rootNode.GetValue("ROOT>0>sencetype>"+i+">@intime"), CultureInfo.InvariantCulture);
 			}
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 //teaching text
@@ -74,10 +75,10 @@ public class teachingtext : MonoBehaviour
             textPanelObj[j] = panelObj.gameObject;
 
             string type = node.GetValue("ROOT>0>teachingtext>" + j + ">textbg>0>@type");
-            float x = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textbg>0>@x"));
-            float y = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textbg>0>@y"));
-            float angle = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textbg>0>@angle"));
-            float padding = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textbg>0>@padding"));
+            float x = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textbg>0>@x"), CultureInfo.InvariantCulture);
+            float y = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textbg>0>@y"), CultureInfo.InvariantCulture);
+            float angle = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textbg>0>@angle"), CultureInfo.InvariantCulture);
+            float padding = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textbg>0>@padding"), CultureInfo.InvariantCulture);
 
             Transform tmp = (Transform)Instantiate(textbgkPre);
             tmp.parent = panelObj;
@@ -103,18 +104,18 @@ public class teachingtext : MonoBehaviour
                 string tp = node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@type");
 
                 string info = node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@info");
-                float size = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@size"));
-                float an = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@angle"));
+                float size = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@size"), CultureInfo.InvariantCulture);
+                float an = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@angle"), CultureInfo.InvariantCulture);
                 string color = node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@color");
                 string shadow_color = node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@s_color");
-                float wc = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@w_corrected"));
-                float s3 = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@spacing"));
+                float wc = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@w_corrected"), CultureInfo.InvariantCulture);
+                float s3 = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@spacing"), CultureInfo.InvariantCulture);
                 // Distance is optional; when it is absent the outline offset is 0.
                 string length = node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@distance");
                 float length1 = 0;
                 if (length != null)
                 {
-                    length1 = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@distance"));
+                    length1 = float.Parse(node.GetValue("ROOT>0>teachingtext>" + j + ">textinfo>" + i + ">@distance"), CultureInfo.InvariantCulture);
                 }
 
 
