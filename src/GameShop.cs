@@ -182,8 +182,10 @@ public class GameShop : MonoBehaviour {
 		if(buyname.CompareTo(string.Empty)==0){		//没有购物车就不动作
 			return;
 		}
+		string pendingname = buyname;
+		buyname = string.Empty;
 		if(GameManager.gold>=needgold){
-			Taskinshop.instance.fastaddBuy(buyname,buyid,needgold);
+			Taskinshop.instance.fastaddBuy(pendingname,buyid,needgold);
 		}
 	}
 
