@@ -1678,11 +1678,11 @@ public class GameUi : MonoBehaviour
                     }
                     else if (RankData.rank >= 22 && GameManager.gold > 1500)
                     {
-                        if (GameManager.itemuprate[2] < 9)
+                        if (GameManager.itemuprate[0] < 9)
                         {
                             showGuide(0);
                         }
-                        else if (GameManager.itemuprate[0] < 9)
+                        else if (GameManager.itemuprate[2] < 9)
                         {
                             showGuide(1);
                         }
