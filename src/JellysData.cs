@@ -4787,6 +4787,7 @@ public class JellysData : MonoBehaviour {
 				
 				shapeEliminateList.Add(temp_j);
 				m_jellyList.RemoveAt(i);
+				i--;
 			}
 		}
 		Debug.Log("shapeEliminateList ==="+shapeEliminateList.Count);
@@ -4804,6 +4805,7 @@ public class JellysData : MonoBehaviour {
 				return false;
 			}else{
 				shapeJellyList.RemoveAt(i);
+				i--;
 			}
 		}
 		return true;
