@@ -183,6 +183,7 @@ public class Loading : MonoBehaviour {
 		for(int i=0;i<random.Length;i++){
 			random[i]=(int)id_list[Random.Range(0,id_list.Count)];
 			id_list.Remove(random[i]);
+			objs[random[i]].SetActive(true);
 		}
 		tipstext.text="tips:"+str_tips[Random.Range(0,str_tips.Length)];
 
