@@ -33,14 +33,14 @@ public class MainCamera : MonoBehaviour {
 		// On the winning shot, time slows only when it is currently normal speed. With deltaTime
 		// 0.016, the scale becomes (1 - 0.72) / 2 = 0.14.
 		float deltaTime2 = 45f*Time.deltaTime;
-		float num = 0f;
+		float num = Time.timeScale;
 		if (Time.timeScale == 1f) {
 			Time.timeScale -= deltaTime2;
 			Time.timeScale /= 2f;
 			num = Time.timeScale / 1f;
 		}
 		// Physics steps shrink by the same factor, but only from the default 0.02; if time was
-		// already slowed, num stays 0 and the step would become 0.
+		// already slowed, num keeps the current time scale.
 		if (Time.fixedDeltaTime == 0.02f) {
 			Time.fixedDeltaTime = 0.02f * num;
 		}
