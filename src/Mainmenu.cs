@@ -154,8 +154,6 @@ public class Mainmenu : MonoBehaviour
 				ScriptForEgame.Instance.moreGame();
 
 			}
-
-			ScriptForEgame.Instance.moreGame();
 			
 		}
 	}
