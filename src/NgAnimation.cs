@@ -16,21 +16,29 @@ public class NgAnimation
 		// Holds one spare slot, and empty slots are skipped when re-adding.
 		AnimationClip[] tempClips = new AnimationClip[tarAnimation.GetClipCount() - tarIndex + 1];
 
+		AnimationClip tarClip = null;
 		foreach(AnimationState myAnimationState in tarAnimation)
 		{
 			if ( tarIndex == nCount )
-				tarAnimation.RemoveClip( myAnimationState.clip );
+				tarClip = myAnimationState.clip;
 			
 			if ( tarIndex < nCount )
 			{
 				tempClips[nCount - tarIndex - 1] = myAnimationState.clip;
-				tarAnimation.RemoveClip( myAnimationState.clip );
 			}
 			
 			
 			nCount ++ ;
 		}
 		
+		if ( tarClip != null )
+			tarAnimation.RemoveClip( tarClip );
+		for (int i=0; i<tempClips.Length; i++ )
+		{
+			if ( tempClips[i] != null )
+				tarAnimation.RemoveClip( tempClips[i] );
+		}
+
 		tarAnimation.AddClip( srcClip , srcClip.name );
 		
 		for (int i=0; i<tempClips.Length; i++ )
