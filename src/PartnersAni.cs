@@ -53,13 +53,14 @@ public class PartnersAni : MonoBehaviour {
         if (stateInfo.nameHash == Animator.StringToHash("Base Layer.still") && !m_ani.IsInTransition(0))
         {
             m_ani.SetBool("still", false);
-            // delay keeps counting below zero, so delayOrder is set again on every later frame
-            // spent in "still".
+            // delay counts down while in "still"; once it runs out, delayOrder is set once
+            // and delay returns to -1.
             if (delay!=-1f)
             {
                 delay-=Time.deltaTime;
                 if (delay<=0)
                 {
+                    delay=-1f;
 					if (!string.IsNullOrEmpty(delayOrder))
 						m_ani.SetBool(delayOrder,true);
                 }
