@@ -115,7 +115,7 @@ public class RS_Imp : MonoBehaviour
 			transform.localEulerAngles += new Vector3 (-rotx_sp * Time.deltaTime, faceto * Time.deltaTime, 0);
 			// Walks along local -z at sp units per second, so the yaw set by init decides
 			// direction.
-			transform.localPosition += new Vector3 (0, 0, -sp * Time.deltaTime);
+			transform.localPosition += transform.localRotation * new Vector3 (0, 0, -sp * Time.deltaTime);
 			break;
 		}
 
