@@ -230,7 +230,7 @@ public class RankData : MonoBehaviour {
 	{                                                             
 		foreach (JellyType type in JellyTypes) 					                                                     
 		{                                                         
-			if(name.CompareTo(type.jellyname) == 0){	
+			if(string.Compare(name, type.jellyname) == 0){	
 				return type.jellyType;                                                      
 			}                                                     
 		}                                                         
@@ -649,9 +649,9 @@ public class RankData : MonoBehaviour {
 		ReadXML();
 		Loading.resNGUI_StaticUse ();
 		Loading.instance.toShow ();		
-		// Reads slot rank even when a master level was loaded into slot masterRank, and it needs
-		// at least one sencetype entry in that file.
-		Sence.SenceType senceType = instance.m_关卡数[rank].m_场景元素[0].m_sType;
+		// Reads the slot ReadXML just filled (masterRank for a master level, else rank), and it
+		// needs at least one sencetype entry in that file.
+		Sence.SenceType senceType = instance.m_关卡数[isMasterRank() ? masterRank : rank].m_场景元素[0].m_sType;
 		Debug.Log("=============type:"+senceType);
         switch(senceType) {
             case Sence.SenceType.Jungle:
