@@ -71,6 +71,7 @@ public class RankHelp : MonoBehaviour {
 	public void setShow(bool isb, GameObject target, float time) {
 		gameObject.SetActive(isb);
 		if(isb) {
+			st = 0;
 			const_time = time;
 			if(!gameObject.activeSelf) update();
 		}
