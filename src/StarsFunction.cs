@@ -90,9 +90,11 @@ public class StarsFunction : MonoBehaviour {
         textlabel.text = "" + star;
         UILabel textlabel_last = transform.Find("panel/text_last").GetComponent<UILabel>();
         textlabel_last.text = "" + (needStarNum[lv] - star);
-        // Panels turned on by earlier shows are not turned off here, so an old tier panel can stay
-        // visible next to the new one.
-        showPanel[lv].SetActive(true);
+        // Panels turned on by earlier shows are turned off here, so only the current tier panel
+        // stays visible.
+        for (int i = 0; i < showPanel.Length; i++) {
+            showPanel[i].SetActive(i == lv);
+        }
         StarsbAni.instance.leaveAni();
 
         // Every item is reset to locked and unselected first; setStarsFunctionShow then unlocks
