@@ -293,6 +293,7 @@ public class Task : MonoBehaviour {
 			PlayerPrefs.SetInt("tastbranch_id"+i, GameManager.tastbranch_id[i]);
 			PlayerPrefs.SetInt("tastRate"+i, GameManager.tastRate[i]);
 			PlayerPrefs.SetInt("tastMaxRate"+i, GameManager.tastMaxRate[i]);
+			PlayerPrefs.SetString("taskisReceive"+i, GameManager.taskisReceive[i].ToString());
 		}
 	}
 
