@@ -600,14 +600,15 @@ public class TeachingBook : MonoBehaviour
                 break;
 
         }
-        // Input is read in every state, not only when open; toClose guards itself through st.
+        // Escape is read in every state (toClose guards itself through st), the arrows only once
+        // the book is open (st 2).
         if (isCanClick())
         {
             if (Input.GetKeyUp(KeyCode.Escape))
             {
                 toClose();
             }
-            else if (Input.GetKeyUp(KeyCode.LeftArrow))
+            else if (st == 2 && Input.GetKeyUp(KeyCode.LeftArrow))
             {
                 // Left and right wrap around the category tabs and always select topic 0 of the
                 // new category.
@@ -624,7 +625,7 @@ public class TeachingBook : MonoBehaviour
                 setLabel_sShow(item.type);
                 book_s_index = 0;
             }
-            else if (Input.GetKeyUp(KeyCode.RightArrow))
+            else if (st == 2 && Input.GetKeyUp(KeyCode.RightArrow))
             {
                 book_b_index++;
                 if (book_b_index > (list_label_b.Count - 1))
@@ -640,7 +641,7 @@ public class TeachingBook : MonoBehaviour
                 setLabel_sShow(item.type);
                 book_s_index = 0; 
             }
-            else if (Input.GetKeyUp(KeyCode.UpArrow))
+            else if (st == 2 && Input.GetKeyUp(KeyCode.UpArrow))
             {
                 // Up and down wrap within the current category's topic count, taken from booktext.
                 book_s_index--;
@@ -650,7 +651,7 @@ public class TeachingBook : MonoBehaviour
                 }
                 checkBook_S_Stv();
             }
-            else if (Input.GetKeyUp(KeyCode.DownArrow))
+            else if (st == 2 && Input.GetKeyUp(KeyCode.DownArrow))
             {
                 book_s_index++;
                 if (book_s_index > (booktext[book_b_index].Length - 1))
@@ -678,6 +679,8 @@ public class TeachingBook : MonoBehaviour
                         setLabelShow(label_b.type, 0);
 
                         setLabel_sShow(label_b.type);
+                        book_b_index = label_b.type;
+                        book_s_index = 0;
                     }
                     if (item.transform.gameObject.CompareTag("book_s_nextpage"))
                     {
@@ -731,6 +734,7 @@ public class TeachingBook : MonoBehaviour
                                 m_ani.SetBool("pre", true);
                             }
                             last_s_labelPage = label_s.type_id;
+                            book_s_index = label_s.type_id;
                             label_s.toClick();
                         }
 

@@ -270,6 +270,8 @@ public class MapTests : Engine
 		PlayerPrefs.SetString("isShowedNewFunction1", "True");
 		StartToTheMap();
 		Click(GameObject.Find(UI + "Panel2/buttons/bookb").transform);
+		// an arrow key while the book flies in does nothing
+		Input.PressKey(KeyCode.LeftArrow);
 		PlayerLoop.Run(3);
 
 		// label_s: the fourth kind (元素), its third topic
@@ -285,6 +287,10 @@ public class MapTests : Engine
 		PlayerLoop.Run(1);
 		Assert.True(tabs.First(b => b.type == 0).isSelected());
 		Assert.False(tabs.First(b => b.type == 3).isSelected());
+		// the down arrow then goes to that kind's next topic
+		Input.PressKey(KeyCode.DownArrow);
+		PlayerLoop.Run(1);
+		Assert.Equal("远程弹射", book.Find("title").GetComponent<UILabel>().text);
 		Touch(book.Find("close").position);
 		PlayerLoop.Run(3);
 		Assert.False(TeachingBook.instance.isShow());
