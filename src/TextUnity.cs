@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// On mouse release over any collider within 100 units, moves this object and cam toward targetPos.
+/// On mouse release over any collider within 100 units, moves this object and cam toward the hit point.
 /// It stops once x and y are each within 0.01 of the hit point.
 /// </summary>
 [AddComponentMenu("MyGame/Text/TextUnity")]
@@ -28,7 +28,7 @@ public class TextUnity : MonoBehaviour {
 			{
 				print("can move");
 				startPos=transform.position;
-				velocity=targetPos.position-startPos;
+				velocity=hit.point-startPos;
 				canMove=true;
 			}
 		}
