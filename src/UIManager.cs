@@ -46,8 +46,10 @@ public class UIManager : MonoBehaviour {
 	//返回之前的界面
 	public void PopShowUI( string panel_name ){
 		//先进行返回
-		pushSenderStack.Peek ().SendMessage ("UISenderResume", SendMessageOptions.DontRequireReceiver);
-		pushSenderStack.Pop ();
+		if (pushSenderStack.Count > 0) {
+			pushSenderStack.Peek ().SendMessage ("UISenderResume", SendMessageOptions.DontRequireReceiver);
+			pushSenderStack.Pop ();
+		}
 		//进行确认
 		for(int i = 0 ; i < UI_Panel_list.Count ; i++){
 			bool is_sc = UI_Panel_list[i].name.Equals(panel_name);
