@@ -8,8 +8,8 @@ public class UserInfo : MonoBehaviour {
 
 	static public UserInfo instance;
 	
-    UILabel user_name;
-    UISprite user_image;
+    [SerializeField] UILabel user_name;
+    [SerializeField] UISprite user_image;
 	
 	private void Awake()
 	{
