@@ -681,7 +681,7 @@ public class WinInterface : MonoBehaviour
 		
 		int score = GameManager.instance.score;
 		// Fires once, because st leaves 0 here and the early return above stops further counting.
-		if (tempScore == score) {
+		if (endsec == 1f) {
 			
 			addHeartFX_add();
 			Transform t_ranking = Instantiate (trans_ranking) as Transform;

@@ -138,6 +138,8 @@ public class LevelTests : Engine
 	[Fact]
 	public void TheFirstLevelsTutorialShotHitsThePeachWinsAndSavesTheLevelAsPassed()
 	{
+		// a character whose bonus raises the counted score (10%)
+		PlayerPrefs.SetInt("use_juese", 2);
 		Enter(0);
 		PlayerLoop.Run(4);
 		// tutorial 67 ("hit the UFO"), a tap, then 76 whose finger fires straight ahead, up the lane
