@@ -86,7 +86,7 @@ public class WinPushUi : MonoBehaviour {
 					case 3:
 						GameManager.addGold(100);
 						GameManager.strength+=2;
-						RankSceneManager.instance.addNotice(new string[]{"金币","体力"},new string[]{"+100","+2"},Vector3.zero);
+						if(RankSceneManager.instance!=null) RankSceneManager.instance.addNotice(new string[]{"金币","体力"},new string[]{"+100","+2"},Vector3.zero);
 						PlayerPrefs.SetInt("strength",GameManager.strength);
 						
 						// Records the pack bought at the current push_libaoRate, so the pack-list
@@ -104,7 +104,7 @@ public class WinPushUi : MonoBehaviour {
 						GameManager.addGold(300);
 						GameManager.strength+=1;
 						PlayerPrefs.SetInt("strength",GameManager.strength);
-						RankSceneManager.instance.addNotice(new string[]{"金币","体力"},new string[]{"+300","+1"},Vector3.zero);
+						if(RankSceneManager.instance!=null) RankSceneManager.instance.addNotice(new string[]{"金币","体力"},new string[]{"+300","+1"},Vector3.zero);
 						
 						GameManager.isBuyed_libao[GameManager.push_libaoRate] = true;
 						PlayerPrefs.SetString("isBuyed_libao"+GameManager.push_libaoRate,GameManager.isBuyed_libao[GameManager.push_libaoRate].ToString());
