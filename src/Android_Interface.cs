@@ -117,7 +117,7 @@ public class Android_Interface : MonoBehaviour {
                     GameManager.addlibao0();
                     break;
                 case 6:
-                    int temp = PlayerPrefs.GetInt("Star_ad",0);
+                    int temp = PlayerPrefs.GetInt("Star_ad",3);
                     PlayerPrefs.SetInt("Star_ad",temp -1);
                     int count = PlayerPrefs.GetInt("AD_Star_count",0);
                     PlayerPrefs.SetInt("AD_Star_count",count + 1);

@@ -211,9 +211,8 @@ public class fuhuoInterface : MonoBehaviour
 
     public void toSucFuhuo(string str_td)
     {
-        // Here the default is 0, not 3 as in Start, so an unset key stores -1 and displays the "0"
-        // marker.
-        int fuhuo_ad = PlayerPrefs.GetInt("FuHuo_ad", 0);
+        // The default is 3, as in Start, so an unset key stores 2 and displays the "2" marker.
+        int fuhuo_ad = PlayerPrefs.GetInt("FuHuo_ad", 3);
         PlayerPrefs.SetInt("FuHuo_ad", fuhuo_ad - 1);
 
         GameObject d1 = transform.Find("yesb_ad/0").gameObject;
