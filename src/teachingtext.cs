@@ -244,10 +244,9 @@ public class teachingtext : MonoBehaviour
             Array.Reverse(buff);
 
         int ret = buff[0];
-        for (int i = 1; i < buff.Length - 1; i++)
+        for (int i = 1; i < buff.Length; i++)
         {
-            if (buff[i] != 0)
-                ret += Convert.ToInt32(Math.Pow(16, buff[i]));
+            ret = (ret << 8) | buff[i];
         }
         return ret;
     }
