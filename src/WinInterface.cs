@@ -679,7 +679,6 @@ public class WinInterface : MonoBehaviour
 		}
 		
 		
-		int score = GameManager.instance.score;
 		// Fires once, because st leaves 0 here and the early return above stops further counting.
 		if (endsec == 1f) {
 			
