@@ -42,6 +42,8 @@ public class AnimatedObjects : MonoBehaviour {
 			case Animationscripts.AOTYPE.boss:
 				m_ani = GetComponent<Animator>();
 				m_ani.SetBool("fly",true);
+				bossclaws_down = transform.Find("Claws_down").gameObject;
+				bossclaws_catch = transform.Find("Claws_catch").gameObject;
 				break;
 			case Animationscripts.AOTYPE.aside:
 				// Narration is reparented under the 2D UI anchor and reset to the origin at unit

@@ -3019,36 +3019,35 @@ public class GameManager : MonoBehaviour
         {
             Jelly.TYPE_ID[] rakShootTypes = RankData.instance.m_关卡数[RankData.rank].m_射击球;
 
-            // When the level has no shot script, a type and prefab are chosen but the method
-            // returns before instantiating or setting state, so m_getShootJelly is left unchanged.
+            // When the level has no shot script, the shot is a random colour of the palette.
             if (rakShootTypes == null)
             {
                 rakShootTypes = RankData.instance.m_关卡数[RankData.rank].m_随机总颜色;
                 t = rakShootTypes[Random.Range(0, rakShootTypes.Length)];
                 t = getNewType(t);
                 jellyPrefab = JellysData.instance.FindJelly(t);
-
-                return;
             }
-
-            t = rakShootTypes[0];
-            if (t == Jelly.TYPE_ID.Random)
+            else
             {
-                Jelly.TYPE_ID[] rankJelly = RankData.instance.m_关卡数[RankData.rank].m_随机总颜色;
-                t = rankJelly[Random.Range(0, rankJelly.Length)];
+                t = rakShootTypes[0];
+                if (t == Jelly.TYPE_ID.Random)
+                {
+                    Jelly.TYPE_ID[] rankJelly = RankData.instance.m_关卡数[RankData.rank].m_随机总颜色;
+                    t = rankJelly[Random.Range(0, rankJelly.Length)];
+                }
+                t = getNewType(t);
+
+                // Free wild bubbles pending in JellysData override the chosen colour, one per bubble
+                // created.
+                if (JellysData.instance.FreeWildJellyNum > 0)
+                {
+                    JellysData.instance.FreeWildJellyNum--;
+                    t = Jelly.TYPE_ID.Wild_百搭;
+
+                }
+
+                jellyPrefab = JellysData.instance.FindJelly(t);
             }
-            t = getNewType(t);
-
-            // Free wild bubbles pending in JellysData override the chosen colour, one per bubble
-            // created.
-            if (JellysData.instance.FreeWildJellyNum > 0)
-            {
-                JellysData.instance.FreeWildJellyNum--;
-                t = Jelly.TYPE_ID.Wild_百搭;
-
-            }
-
-            jellyPrefab = JellysData.instance.FindJelly(t);
 
             Transform jellyInstance = (Transform)Instantiate(jellyPrefab, position, Quaternion.identity);
 

@@ -243,8 +243,8 @@ public class Imp : MonoBehaviour {
 				//å¯»æ¾ç®çè±
 				if(impHost!=null){
 					transform.position=impHost.transform.position;
-					// A sliding host only lets the imp out after the delay expires; a marked host
-					// takes the imp with it; any other state releases it at once.
+					// A sliding host only lets the imp out after the delay expires. Once the host is
+					// destroyed (null), a marked one takes the imp with it; any other releases it.
 					if(impHost.m_state==Jelly.State.SLIDE){
 					delay -= Time.deltaTime;
 							//ç°é¢åä¸ä¸ª
